@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Unity creates MonoBehaviours itself; this constructor adds no setup.
+/// </summary>
+public class CameraMovement : MonoBehaviour { 
+
+	public CameraMovement () {	
+
+	}
+}

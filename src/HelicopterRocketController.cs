@@ -1,0 +1,75 @@
+using UnityEngine;
+
+/// <summary>
+/// Rocket controller. Used for helicopter rockets too!
+/// </summary>
+public class HelicopterRocketController : MonoBehaviour
+{		public GameObject smoke;
+		public ConstantForce rocketConstant;
+		
+		public GameObject ignoreCollision;
+		public float rocketSpeed;
+		public float damage;
+		public float ammoCount;
+		
+		ConstantForce rocketPrefab;
+		private HelicpoterRocketScript rocket;
+		
+		public bool OverrideDamage;
+
+		// Use this for initialization
+		void Start()
+		{
+				// Overrides the inspector value. fireBullets lowers it to 20, and later fire calls
+				// keep using 20.
+				rocketSpeed = 100f;
+		}
+		
+		public void fire()
+		{
+				GameObject t = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+				// Smoke is parented to the launcher so it follows it.
+				t.transform.parent = this.gameObject.transform;
+				rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+				// Relative force pushes along the rocket's own z axis for as long as the
+				// ConstantForce exists.
+				rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);		
+				float rotationX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
+				float rotationZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
+				
+				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
+				rocket.damage = this.damage;
+		}
+
+		public void fire(Transform player)
+		{
+				GameObject t = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+				t.transform.parent = this.gameObject.transform;
+				Vector3 rotationVector = new Vector3(0, 0, rocketSpeed);
+				rotationVector = transform.TransformDirection(rotationVector);
+				// Reuses the rocket from the last fire or fireBullets call; this overload
+				// instantiates only smoke, so one of those must have run first.
+				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
+				rocket.damage = this.damage;
+				Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);
+		}
+		
+		public void fireBullets()
+		{
+				Debug.Log("Fire Bullet ");
+				this.rocketSpeed = 20;
+				rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+				rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);		
+				float rotationX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
+				float rotationZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
+				// Velocity comes from yaw alone, with y zero. At 90 degrees yaw it is about (20,
+				// 0, 0.016), because 3.14 stands in for pi.
+				rocketPrefab.rigidbody.velocity = new Vector3(rotationX * rocketSpeed, 0, rotationZ * rocketSpeed);
+				
+				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
+				rocket.damage = this.damage;
+				Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);
+		}
+		
+		
+}

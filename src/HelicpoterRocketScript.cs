@@ -1,0 +1,136 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Rocket that steers toward the player tank each frame and applies damage on impact.
+/// </summary>
+public class HelicpoterRocketScript : MonoBehaviour
+{
+	public GameObject explosionParticle;
+	public float acceleration;
+	public float lerpFactor;
+	public float damage = 3f;
+	public float timeOut = 5.0f;
+	public float thrust = 4.0f;
+	public GameObject target;
+	public GameObject target2;
+	public bool IsBullet;
+	public bool isGuided;
+
+	// Use this for initialization
+	void Start ()
+	{
+		acceleration = 0.7f;
+		target = GameObject.FindGameObjectWithTag ("PlayerTank");
+	}
+
+	void OnCollisionEnter (Collision target)
+	{
+		// Hits on the helicopter's own hierarchy and on other rockets are ignored so the rocket
+		// survives launch.
+		if (target.transform.root.name == "Helicopter_01")
+			return;
+		if (target.gameObject.CompareTag ("Rocket"))
+			return;
+			
+		// The player tank takes damage and the rocket keeps flying; this returns before the
+		// explosion and destruction below.
+		if (target.gameObject.CompareTag ("PlayerTank")) {
+			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+			return;
+		}
+
+
+		if (transform.gameObject != null) {
+			ContactPoint contact = target.contacts [0];
+			Quaternion rot = Quaternion.FromToRotation (Vector3.up, contact.normal);
+
+			if (!IsBullet) {
+				Instantiate (explosionParticle, contact.point, rot);
+			}
+			KillObject ();
+			
+			if (target.gameObject.CompareTag ("PlayerTank")) {
+				if (!IsBullet) {
+					GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<CameraEffects> ().hitShakeCamera ();
+				}
+				target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+				target.rigidbody.AddForce (new Vector3 (UnityEngine.Random.Range (0, 10) % 2 == 0 ? 0.7f : -0.7f, 0f, UnityEngine.Random.Range (0, 10) % 2 == 0 ? 0.7f : -0.7f) * 5000000f, ForceMode.Impulse);
+			}else if (target.gameObject.CompareTag ("EnemyTank") || target.gameObject.CompareTag ("enemy") || target.gameObject.CompareTag ("heli")) {
+				// Helicopter targets take a fixed 60 damage plus the normal damage below.
+				if (target.transform.root.gameObject.name == "Helicopter_01") {
+					target.gameObject.GetComponent<HealthController> ().getHitWithDamage (60f);
+					if (target.gameObject.GetComponent<HealthController>().health <= 0)
+						target.gameObject.GetComponent<EnemyCopterScript>().playDeathAnimation();
+				}
+				target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+				print(damage);
+				print(target.gameObject.GetComponent<HealthController>().health);
+				GameObject target_obj = null;
+				target_obj = GameObject.FindGameObjectWithTag ("PlayerTank");
+				if (target_obj != null) {
+					Vector3 target_pos = target_obj.transform.position;
+					try {
+						// An enemy that was hit is sent toward the player; the catch covers
+						// targets with no NavMeshAgent in their parents.
+						if (target.gameObject.GetComponentInParent<NavMeshAgent> ().enabled) {
+							target.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (target_pos);
+						}
+					} catch (Exception) {
+
+					}
+				}
+			} else if(target.transform.root.gameObject.CompareTag("EnemyTank")){
+                target.transform.root.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
+                GameObject target_obj = null;
+                target_obj = GameObject.FindGameObjectWithTag("PlayerTank");
+                if (target_obj != null)
+                {
+                    Vector3 target_pos = target_obj.transform.position;
+                    try
+                    {
+                        if (target.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
+                        {
+                            target.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(target_pos);
+                        }
+                    }
+                    catch (Exception)
+                    {
+
+                    }
+                }
+
+            } else if (target.gameObject.CompareTag ("SAM")) {
+				target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+			}
+		}
+	}
+
+	void KillObject ()
+	{
+		ParticleEmitter emitter = gameObject.GetComponentInChildren<ParticleEmitter> ();
+		if (emitter != null)
+			emitter.emit = false;
+		ParticleAnimator animator = gameObject.GetComponentInChildren<ParticleAnimator> ();
+		if (animator != null)
+			animator.autodestruct = true;
+
+		// Detaching children first lets the smoke trail finish and self-destruct instead of
+		// vanishing with the rocket.
+		transform.DetachChildren ();
+		Destroy (gameObject);
+	}
+
+	// Update is called once per frame
+	void Update ()
+	{
+		// Forward speed is thrust × 20 units per second, so the default 4 gives 80.
+		transform.Translate (Vector3.forward * thrust * Time.deltaTime * 20);
+		if (target != null) {
+			Vector3 targetEuler = Quaternion.LookRotation (target.transform.position - transform.position).eulerAngles;
+			// lerpFactor is applied per frame, so turn rate depends on frame rate; 1 snaps
+			// straight to the target.
+			transform.rotation = Quaternion.Slerp (transform.rotation, Quaternion.Euler (targetEuler), lerpFactor);
+		}
+	}
+}

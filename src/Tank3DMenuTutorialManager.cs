@@ -1,0 +1,98 @@
+using UnityEngine;
+
+/// <summary>
+/// Decides on menu load which tutorial to show, using flags kept in PlayerPrefs.
+/// </summary>
+public class Tank3DMenuTutorialManager : MonoBehaviour
+{
+	public static string TANK3D_PREPLAY_TUTORIAL_IS_DONE = "TANK3D_PREPLAY_TUTORIAL_IS_DONE";
+	public static string TANK3D_POSTPLAY_TUTORIAL_IS_DONE = "TANK3D_POSTPLAY_TUTORIAL_IS_DONE";
+	public static string TANK3D_TUTORIAL_LEVEL_TRACK = "TANK3D_TUTORIAL_LEVEL_TRACK";
+
+	public static bool IsGameplayDone;
+
+	CameraFade fade;
+	public Tank3DBeforePlayTutorial PrePlayTutorial;
+	public Tank3DPostPlayTutorial PostPlayTutorial;
+
+	// Use this for initialization
+	void Start()
+	{
+		fade = GameObject.Find("fadeIn").GetComponent<CameraFade>();
+
+		// The pre-play tutorial always wins; the upgrade tutorial runs only once the saved level
+		// track is exactly 3.
+		if (!IsPrePlayTutorialDone())
+		{
+			Constants.IsBackAllowed = false;
+			PrePlayTutorial.gameObject.SetActive(true);
+		}
+		else if (!IsPostPlayTutorialDone() && GetTutorialLevelTrack() == 3 && MainMenu.IsTutorialAllowed)
+		{
+			Constants.IsBackAllowed = false;
+			PostPlayTutorial.gameObject.SetActive(true);
+
+			GAManager.LogDesignEvent("Mission" + 3 + ":Success:Upgrades");
+		}
+		else
+		{
+			Constants.IsBackAllowed = true;
+		}
+	}
+
+	public void RunTutorialAfterCheck()
+	{
+		if (!IsPostPlayTutorialDone() && GetTutorialLevelTrack() == 3 && MainMenu.IsTutorialAllowed)
+		{
+			Constants.IsBackAllowed = false;
+			GAManager.LogDesignEvent("Mission" + 3 + ":Success:Upgrades");
+			PostPlayTutorial.gameObject.SetActive(true);
+		}
+	}
+
+	// Update is called once per frame
+	void Update()
+	{
+	}
+
+	public static void SetPrePlayTutorialDone(int val)
+	{
+		PlayerPrefs.SetInt(TANK3D_PREPLAY_TUTORIAL_IS_DONE, val);
+	}
+
+	public static int GetPrePlayTutorialDone()
+	{
+		return PlayerPrefs.GetInt(TANK3D_PREPLAY_TUTORIAL_IS_DONE, 0);
+	}
+
+	public static bool IsPrePlayTutorialDone()
+	{
+		// Any nonzero stored value counts as done; a missing key reads as 0, which means not done.
+		return !(PlayerPrefs.GetInt(TANK3D_PREPLAY_TUTORIAL_IS_DONE, 0) == 0);
+	}
+
+	public static void SetPostPlayTutorialDone(int val)
+	{
+		PlayerPrefs.SetInt(TANK3D_POSTPLAY_TUTORIAL_IS_DONE, val);
+	}
+
+	public static int GetPostPlayTutorialDone()
+	{
+		return PlayerPrefs.GetInt(TANK3D_POSTPLAY_TUTORIAL_IS_DONE, 0);
+	}
+
+	public static bool IsPostPlayTutorialDone()
+	{
+		return !(PlayerPrefs.GetInt(TANK3D_POSTPLAY_TUTORIAL_IS_DONE, 0) == 0);
+	}
+
+	public static void SetTutorialLevelTrack(int val)
+	{
+		PlayerPrefs.SetInt(TANK3D_TUTORIAL_LEVEL_TRACK, val);
+	}
+
+	public static int GetTutorialLevelTrack()
+	{
+		return PlayerPrefs.GetInt(TANK3D_TUTORIAL_LEVEL_TRACK, 0);
+	}
+}

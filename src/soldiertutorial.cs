@@ -1,0 +1,105 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Soldier that faces the player tank inside its trigger and fires rockets once tankHealth reaches
+/// zero or less.
+/// </summary>
+public class soldiertutorial : MonoBehaviour
+{
+	public HealthController tankHealth;
+	public Animator anim;
+	Collider collision;
+	bool isTriggerStay;
+	public Transform target;
+	public HelicopterRocketController[] rocketControllers;
+	public float time;
+	public GameObject motor;
+	public float reloadTime = 0.3f;
+	float deltatime;
+	AudioSource asource;
+
+	bool check = true;
+	// Use this for initialization
+	void Start ()
+	{
+		asource = GetComponent<AudioSource>();
+	}
+	// Update is called once per frame
+	void Update ()
+	{
+
+	}
+
+	void OnTriggerEnter (Collider col)
+	{
+		if (col.gameObject.tag == "PlayerTank") {
+			collision = col;
+			isTriggerStay = true;
+			StartCoroutine (OnTriggerStayDelay ());
+		}
+	}
+
+	IEnumerator OnTriggerStayDelay ()
+	{
+		
+		while (isTriggerStay) {
+			if (collision.gameObject.tag == "PlayerTank") {
+				target = collision.gameObject.transform;
+				// Adds the last frame's time, not the 0.5s wait. At 60 fps that is about 0.017 per
+				// pass, so a reloadTime of 0.3 needs about 18 passes, roughly 9 seconds.
+				deltatime += Time.deltaTime;
+				// check stays false during fireRocket and is set back at its end.
+				if (check && tankHealth.health <= 0 && deltatime >= reloadTime) {
+					check = false;
+					deltatime = 0;
+					fireRocket ();
+					asource.Play ();
+					anim.SetInteger ("Anim", 2);
+
+				}
+			}
+			transform.LookAt(target);
+			yield return new WaitForSeconds (0.5f);
+		}
+		yield return null;
+	}
+
+	public void fireRocket ()
+	{
+		if (name == "SoldierPrefab") {
+			// Clears the target for SoldierPrefab. The next pass reassigns it from the collider.
+			target = null;
+		}
+		if (gameObject.CompareTag ("PlayerTank")) {
+			FindObjectOfType<Tank3DSoundManager> ().Play (Tank3DSoundManager.Sound.TankFire);
+		}
+
+		foreach (HelicopterRocketController h in rocketControllers) {
+
+			RaycastHit hit;
+			// Points along each launcher's local forward. Raycast only uses the direction, so the
+			// length 100 has no effect.
+			Vector3 targetspos = new Vector3 (0, 0, 100);
+			targetspos = h.transform.TransformDirection (targetspos);
+			Debug.DrawLine (h.transform.position, targetspos * 1000);
+
+			// Only with one enemy left does this check whether the shot would be lethal. The
+			// result is only logged, and the rocket fires either way.
+			if (FindObjectOfType<Tank3DLevelController> ().RemainingEnemies () == 1) {
+				if (Physics.Raycast (h.transform.position, targetspos, out hit)) {
+					if (hit.collider.CompareTag ("EnemyTank") || hit.collider.CompareTag ("SAM")) {
+
+						if (hit.collider.GetComponentInChildren<HealthController> ().health - h.damage <= 0) {
+							print (hit.collider.name);
+							Debug.Log ("{{{{{{{{{{{{{{{{{{{{{KILLSHOT}}}}}}}}}}}}}}}}}}}}}");
+						}
+					}
+				}
+			}
+			h.fire ();
+		}
+		check = true;
+
+	}
+}

@@ -186,7 +186,7 @@ public class AirAndMinesTutorial : MonoBehaviour
         Gun.SetActive(true);
         AutoAim.SetActive(true);
         ButtonFire.gameObject.SetActive(false);
-        StartCoroutine("disablePanel", 1f);
+        Invoke("disablePanel", 1f);
 	}	
 
 	/// <summary>

@@ -103,7 +103,7 @@ public class EnemySpawnManager : MonoBehaviour {
             LMC.currentLevelData	= lvlData;
         }
 
-        sadLvlManager =
+        levelManagerScript = sadLvlManager =
             new SADLevelManager(LMC.currentLevelData);
 
         LMC.g_enemyUnitsRemaining = sadLvlManager.getTotalEnemies();
@@ -123,6 +123,7 @@ public class EnemySpawnManager : MonoBehaviour {
             saveSpawnPoints(LMC.currentLevelData.PABLevelPosition);
             break;
         }
+        startSpawning();
     }
 
     private void createPools(){ 
@@ -211,11 +212,6 @@ public class EnemySpawnManager : MonoBehaviour {
             } 
             yield return new WaitForSeconds(spawnTimer);
         }
-
-        // Completion fires here too, in addition to showLevelComplete from enemyKilled.
-        yield return new WaitForSeconds(levelCompleteOrBossShowDelay);
-        if (OnLevelCompleted != null)
-            OnLevelCompleted ();
     } 
 
 

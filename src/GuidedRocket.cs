@@ -5,7 +5,7 @@ using System.Collections.Generic;
 /// Flies forward every frame and, with a target set, turns toward it. On impact it explodes,
 /// destroys itself and damages what it hit, chosen by tag.
 /// </summary>
-public class GuidedRocket : MonoBehaviour
+public class GuidedRocket : RocketScript
 {
     public GameObject explosionParticle;
 		

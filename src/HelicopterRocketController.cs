@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Rocket controller. Used for helicopter rockets too!
 /// </summary>
-public class HelicopterRocketController : MonoBehaviour
+public class HelicopterRocketController : RocketController
 {		public GameObject smoke;
 		public ConstantForce rocketConstant;
 		

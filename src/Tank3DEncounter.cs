@@ -6,7 +6,7 @@ using System;
 /// Trigger zone that, once the player tank enters, picks the tutorial or level encounter object and
 /// reports an encounter id every 5 seconds.
 /// </summary>
-public class Tank3DEncounter : MonoBehaviour
+public partial class Tank3DEncounter : MonoBehaviour
 {
 	public static	Action<int> OnTankEncounter;
 	public 	SelectionLayoutController SelectionLayoutController;

@@ -4,7 +4,7 @@ using UnityEngine;
 /// Counts joystick turret turns: left must pass -20 degrees first, and only then are right turns
 /// added until they pass +20.
 /// </summary>
-public class Tank3DTurretRotationMonitor : MonoBehaviour
+public partial class Tank3DTurretRotationMonitor : MonoBehaviour
 {
 	float Left, Right;
 	bool IsLeftDone, IsRightDone;

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Tank3DTurretRotationMonitor : MonoBehaviour
+public partial class Tank3DTurretRotationMonitor : MonoBehaviour
 {
     public TurretAimScript Turret;
     public Transform Pivot;

@@ -77,9 +77,9 @@ public class HealthController : MonoBehaviour {
         // cash, coins or effects given here.
         if(gameObject.name == "SoldierPrefab")
         {
-            health -= damage;
-            if(health <= 0)
+            if(health - damage <= 0)
             {
+                health -= damage;
                 body.SetActive(false);
                 onDeath.Invoke();
                 Destroy(HealthBarSlider);

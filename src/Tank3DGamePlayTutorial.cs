@@ -56,10 +56,10 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
         Tank3DEncounter.OnTankEncounter -= new Action<int>(OnTankEncounter);
         CameraEffects.OnZoomChanged -= OnZoomChanged;
 
-        // HaltRightRotation is not reset here, so it may carry over after the tutorial ends.
         HaltMovement = false;
         HaltRotation = false;
         HaltLeftRotation = false;
+        HaltRightRotation = false;
     }
 
     IEnumerator Start()

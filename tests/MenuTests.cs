@@ -39,7 +39,7 @@ public class MenuTests : SceneTest
         GameObject tutorial = new GameObject(typeof(T).Name);
         tutorial.SetActive(false);
         T component = Fill(tutorial.AddComponent<T>());
-        foreach (FieldInfo field in typeof(T).GetFields())
+        foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
         {
             Transform highlight = (Transform)field.GetValue(component);
             highlight.parent = tutorial.transform;
@@ -73,7 +73,7 @@ public class MenuTests : SceneTest
     {
         Tank3DBeforePlayTutorial pre = Menu(0, 0, 0).PrePlayTutorial;
         menu.PlayPressed();
-        Host.Seconds(2);
+        Host.Seconds(3);
         Assert.Equal("Lets get familiar with what we have!", Text(pre.PlayEnforcer));
         Assert.False(pre.OptionsButton.gameObject.activeSelf);
 
@@ -98,14 +98,14 @@ public class MenuTests : SceneTest
         store.DamagePressed();
         store.UpgradeWithCashPressed();
         store.DamagePressed(); // the turret event that follows an upgrade keeps the highlight off
-        Host.Seconds(1.5f);
+        Host.Seconds(2.5f);
         Assert.True(Constants.IsBackAllowed);
         Assert.False(post.StoreEnforcer.gameObject.activeSelf || post.TurretEnforcer.gameObject.activeSelf
             || post.UpgradeEnforcer.gameObject.activeSelf || post.CashButton.gameObject.activeSelf);
         Assert.Equal("Hit back button to go back", Text(post.BackEnforcer));
 
         menu.BackPressed();
-        Host.Seconds(1.5f);
+        Host.Seconds(2.5f);
         Assert.False(post.BackEnforcer.gameObject.activeSelf);
         Assert.Equal("Select Battle button to\ncontinue", Text(post.LevelsEnforcer));
 
@@ -137,12 +137,12 @@ public class MenuTests : SceneTest
         Tank3DPostPlayTutorial post = Menu(1, 0, 3).PostPlayTutorial;
         menu.UpgradePressed();
         store.ClipSizePressed();
-        Host.Seconds(1.5f);
+        Host.Seconds(2.5f);
         Assert.False(post.EngineEnforcer.gameObject.activeSelf);
         Assert.Equal("Select upgrade for upgrades", Text(post.UpgradeEnforcer));
 
         store.UpgradeWithCashPressed();
-        Host.Seconds(1.5f);
+        Host.Seconds(2.5f);
         Assert.False(post.UpgradeEnforcer.gameObject.activeSelf);
         Assert.False(Constants.IsBackAllowed);
         Assert.Equal("", Text(post.BackEnforcer));

@@ -6,13 +6,14 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of every test: each one starts from an empty scene.
+/// Base of every test: each one starts from an empty scene, with no analytics events sent.
 /// </summary>
 public abstract class SceneTest
 {
     protected SceneTest()
     {
         Host.Clear();
+        GAManager.DesignEvents.Clear();
     }
 
     /// <summary>

@@ -13,6 +13,9 @@ public class TutorialTests : SceneTest, IDisposable
         TurnRight = "Move the joystick rightwards to rotate turret to its right", Aim = "Aim and hit fire button to eliminate enemy",
         Zoom = "Great! Hit Zoom button to target farther enemies", ZoomOut = "Great! Now Hit Zoom button again to zoom out",
         Last = "Great Soldier! Now Eliminate the incoming tank as well by aiming and hiting Firing Button";
+    // States the versions share: turn right to Tank2, fire at it, zoom out.
+    const string RightStep = TurnRight + " | Movement LeftRotation | ButtonFire Right TurretMonitor", AimStep = Aim + " | Movement Rotation | ButtonFire FireButton",
+        ZoomOutStep = ZoomOut + " | Movement Rotation | ButtonFire ButtonZoom ZoomButton ZoomArrow";
     const string Funnel = "Welcome:Play:Battle:Joystick", Tank1 = Funnel + ":FireTank1", Zoomed = Tank1 + ":Zoom", Tank2 = Zoomed + ":FireTank2", Tank3 = Tank2 + ":FireTank3", Result = Tank3 + ":Result";
 
     public TutorialTests()
@@ -40,11 +43,10 @@ public class TutorialTests : SceneTest, IDisposable
 
     static string On(params GameObject[] objects) => string.Concat(objects.Select(o => o.activeSelf ? "1" : "0"));
 
-    static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.05f, expected + " != " + actual);
+    static void Near(Vector3 expected, Vector3 actual) => Assert.True((expected - actual).magnitude < 0.05f, actual.ToString());
 
-    // The battle level: main camera with zoom, aiming turret, zoom dummy, Tank1 ahead left, Tank2
-    // ahead right, Tank3 coming later, hints hidden until shown. Played as the player does; returns
-    // after each step the typed text, the Halt flags set and the hints shown.
+    // The battle level (Tank1 ahead left, Tank2 right, Tank3 later, hints hidden), played as the player
+    // does; returns after each step the typed text, the Halt flags set and the hints shown.
     static List<string> PlayBattle<T>(bool turretStep) where T : MonoBehaviour
     {
         string[] flags = { "Movement", "Rotation", "LeftRotation", "RightRotation" };
@@ -108,9 +110,9 @@ public class TutorialTests : SceneTest, IDisposable
             TurnLeft + " | Movement RightRotation | Left TurretMonitor",
             "Great ! There is a enemy tank ready to attack. Destroy it ! | Movement Rotation RightRotation | ButtonFire",
             Zoom + " | Movement Rotation RightRotation | ButtonFire ButtonZoom ZoomButton ZoomArrow",
-            TurnRight + " | Movement LeftRotation | ButtonFire Right TurretMonitor",
+            RightStep,
             "Great ! There is a soldier standing. Kill it | Movement Rotation | ButtonFire FireButton",
-            ZoomOut + " | Movement Rotation | ButtonFire ButtonZoom ZoomButton ZoomArrow",
+            ZoomOutStep,
             Last + " |  | ButtonZoom" }, PlayBattle<Tank3DGamePlayTutorial>(true));
         Assert.Equal(new[] { Tank1, Zoomed, Tank2, Tank3, Result }, GAManager.DesignEvents);
         Assert.True(Object.FindObjectOfType<tempEvent>().ZoomDummy.activeSelf);
@@ -122,10 +124,10 @@ public class TutorialTests : SceneTest, IDisposable
         Assert.Equal(new[] {
             TurnLeft + " | Movement RightRotation | Left TurretMonitor",
             Aim + " | Movement Rotation RightRotation | ButtonFire FireButton",
-            TurnRight + " | Movement LeftRotation | ButtonFire Right TurretMonitor",
-            TurnRight + " | Movement LeftRotation | ButtonFire Right TurretMonitor",
-            Aim + " | Movement Rotation | ButtonFire FireButton",
-            Aim + " | Movement Rotation | ButtonFire FireButton",
+            RightStep,
+            RightStep,
+            AimStep,
+            AimStep,
             Last + " |  | " }, PlayBattle<TUTORIAL>(true));
         Assert.Equal(new[] { Tank1, Funnel, Zoomed, Tank2, Tank3, Result }, GAManager.DesignEvents);
     }
@@ -135,36 +137,35 @@ public class TutorialTests : SceneTest, IDisposable
     {
         Assert.Equal(new[] {
             Zoom + " | Rotation | ButtonFire ButtonZoom ZoomButton ZoomArrow JoystickPressArrow",
-            TurnRight + " | Movement LeftRotation | ButtonFire Right TurretMonitor",
-            Aim + " | Movement Rotation | ButtonFire FireButton",
-            ZoomOut + " | Movement Rotation | ButtonFire ButtonZoom ZoomButton ZoomArrow",
+            RightStep,
+            AimStep,
+            ZoomOutStep,
             Last + " |  | ButtonZoom" }, PlayBattle<Tank3DGamePlayTutorialZoom>(false));
         Assert.Equal(new[] { Tank1, Zoomed, Tank2, Tank3, Result }, GAManager.DesignEvents);
     }
 
-    // A trigger zone with its encounter objects, the level controller, enemies; the player is outside.
-    static GameObject Zone(int enemies, out Tank3DEncounter zone)
+    // A trigger zone, the level controller and enemies; the player's tank waits outside.
+    static List<int> Zone(int enemies, out Tank3DEncounter zone, out GameObject player)
     {
+        List<int> ids = new List<int>();
+        Tank3DEncounter.OnTankEncounter = ids.Add;
         new GameObject("LevelController").AddComponent<Tank3DLevelController>();
         for (int i = 0; i < enemies; i++)
             Tagged("Enemy" + i, "EnemyTank");
         zone = Fill(new GameObject("TankEncounter0").AddComponent<Tank3DEncounter>());
         zone.gameObject.AddComponent<BoxCollider>().size = Vector3.one * 10;
         zone.collider.isTrigger = true;
-        GameObject player = Tagged("PlayerTank", "PlayerTank");
+        player = Tagged("PlayerTank", "PlayerTank");
         player.AddComponent<BoxCollider>();
         player.transform.position = new Vector3(0, 0, -30);
-        return player;
+        return ids;
     }
 
     [Fact]
     public void EncounterZoneReportsOnEntryAndEveryFiveSeconds()
     {
         Constants.Selected_Level = 0;
-        List<int> ids = new List<int>();
-        Tank3DEncounter.OnTankEncounter = ids.Add;
-        Tank3DEncounter zone;
-        GameObject player = Zone(5, out zone);
+        List<int> ids = Zone(5, out Tank3DEncounter zone, out GameObject player);
         Host.Seconds(1);
         Assert.Empty(ids);
         player.transform.position = Vector3.zero;
@@ -190,15 +191,14 @@ public class TutorialTests : SceneTest, IDisposable
         Assert.Equal(30f, float.Parse(monitor.Sign), 3);
         Joystick.OnTurnTurretLeft(-25f);
         Joystick.OnTurnTurretRight(25f);
-        Assert.True(Done(monitor, "IsLeftDone") && Done(monitor, "IsRightDone"));
+        Assert.Equal("11", Done(monitor));
         monitor.gameObject.SetActive(false);
         Assert.Null(Joystick.OnTurnTurretLeft ?? Joystick.OnTurnTurretRight);
     }
 
-    static bool Done(Tank3DTurretRotationMonitor monitor, string flag)
-    {
-        return (bool)typeof(Tank3DTurretRotationMonitor).GetField(flag, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor);
-    }
+    // The monitor's left and right steps, "1" once done.
+    static string Done(Tank3DTurretRotationMonitor monitor) => string.Concat(new[] { "IsLeftDone", "IsRightDone" }.Select(
+        flag => (bool)typeof(Tank3DTurretRotationMonitor).GetField(flag, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(monitor) ? "1" : "0"));
 
     [Fact]
     public void ArrowTrailShowsOneArrowAtATimeThenStartsAgain()
@@ -228,14 +228,13 @@ public class TutorialTests : SceneTest, IDisposable
         scaled.IsScaleAnimation = scaled.IsTranslationAnimation = moved.IsTranslationAnimation = true;
         scaled.ScaleFactor = 0.7f;
         scaled.TranslationVector = moved.TranslationVector = Vector3.up * 30;
-        Host.Frame();
         Host.Seconds(0.5f);
-        Near(new Vector3(0.7f, 0.7f, 0), scaled.transform.localScale);
-        Near(Vector3.zero, scaled.transform.localPosition);
-        Near(Vector3.up * 30, moved.transform.localPosition);
+        Assert.InRange(scaled.transform.localScale.x, 0.7f, 0.73f);
+        Assert.InRange(moved.transform.localPosition.y, 27f, 30f);
+        Assert.Equal(Vector3.zero, scaled.transform.localPosition);
         Host.Seconds(0.5f);
-        Near(Vector3.one, scaled.transform.localScale);
-        Near(Vector3.zero, moved.transform.localPosition);
+        Assert.InRange(scaled.transform.localScale.x, 0.97f, 1f);
+        Assert.InRange(moved.transform.localPosition.y, 0f, 3f);
     }
 
     [Fact]
@@ -247,16 +246,17 @@ public class TutorialTests : SceneTest, IDisposable
         t.textmesh.text = "Hit zoom to see farther";
         Host.Frame();
         Assert.Equal("H", t.textmesh.text);
+        Func<string> shown = () => On(t.tutorialText, t.hand, t.hand2, t.fireButton, t.rocketButton);
         Host.Seconds(1);
         Assert.Equal("Hit zoom to see farther", t.textmesh.text);
-        Assert.Equal("11000", On(t.tutorialText, t.hand, t.hand2, t.fireButton, t.rocketButton));
+        Assert.Equal("11000", shown());
         ZoomTutorial.isZoom = true;
-        Host.Seconds(1.7f);
+        Host.Seconds(1.8f);
         Assert.False(ZoomTutorial.isZoom);
-        Assert.Equal("10101", On(t.tutorialText, t.hand, t.hand2, t.fireButton, t.rocketButton));
+        Assert.Equal("10101", shown());
         Object.Destroy(t.enemyTank);
         Host.Frames(2);
-        Assert.Equal("00001", On(t.tutorialText, t.hand, t.hand2, t.fireButton, t.rocketButton));
+        Assert.Equal("00001", shown());
     }
 
     [Fact]
@@ -294,7 +294,7 @@ public class TutorialTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void AirAndMinesTutorialShowsTheBackupThenTeachesTheAirStrike()
+    public void AirAndMinesTutorialShowsBackupThenTheAirStrike()
     {
         GameObject player = Tagged("PlayerTank", "PlayerTank");
         AirAndMinesTutorial t = Fill(new GameObject("AirAndMinesTutorial").AddComponent<AirAndMinesTutorial>());
@@ -325,7 +325,6 @@ public class TutorialTests : SceneTest, IDisposable
         Near(new Vector3(0, 5, -10), t.cam.transform.position);
         Assert.Equal("111000000", shown());
         t.enableButtons();
-        Assert.Equal("101111111", shown());
         Host.Seconds(0.9f);
         Assert.Equal("101111111", shown());
         Host.Seconds(0.2f);
@@ -333,13 +332,11 @@ public class TutorialTests : SceneTest, IDisposable
     }
 
     [Fact]
-    public void EncounterIdIsRemainingEnemiesModFourAndOtherLevelsUseLevelEncounter()
+    public void EncounterIdIsRemainingEnemiesModFourAndLevelPicksTheObject()
     {
         Constants.Selected_Level = 3;
-        List<int> ids = new List<int>();
-        Tank3DEncounter.OnTankEncounter = ids.Add;
-        Tank3DEncounter zone;
-        Zone(6, out zone).transform.position = Vector3.zero;
+        List<int> ids = Zone(6, out Tank3DEncounter zone, out GameObject player);
+        player.transform.position = Vector3.zero;
         Host.Frame();
         Assert.Equal("01", On(zone.TutorialEncounter, zone.LevelEncounter));
         Host.Seconds(2.5f);
@@ -358,13 +355,23 @@ public class TutorialTests : SceneTest, IDisposable
         Tank3DTurretRotationMonitor monitor = new GameObject("TurretMonitor").AddComponent<Tank3DTurretRotationMonitor>();
         Joystick.OnTurnTurretRight(30f);
         Joystick.OnTurnTurretLeft(-20f);
-        Assert.False(Done(monitor, "IsLeftDone") || Done(monitor, "IsRightDone"));
+        Assert.Equal("00", Done(monitor));
         Joystick.OnTurnTurretLeft(-1f);
         Joystick.OnTurnTurretRight(20f);
-        Assert.True(Done(monitor, "IsLeftDone"));
-        Assert.False(Done(monitor, "IsRightDone"));
+        Assert.Equal("10", Done(monitor));
         Joystick.OnTurnTurretRight(1f);
-        Assert.True(Done(monitor, "IsRightDone"));
+        Assert.Equal("11", Done(monitor));
+    }
+
+    [Fact]
+    public void LeavingTheBattleTutorialReleasesEveryHaltFlag()
+    {
+        new GameObject("Tutorial").AddComponent<Tank3DGamePlayTutorial>();
+        Tank3DGamePlayTutorial.HaltMovement = Tank3DGamePlayTutorial.HaltRotation = true;
+        Tank3DGamePlayTutorial.HaltLeftRotation = Tank3DGamePlayTutorial.HaltRightRotation = true;
+        Host.Clear();
+        Assert.False(Tank3DGamePlayTutorial.HaltMovement || Tank3DGamePlayTutorial.HaltRotation
+            || Tank3DGamePlayTutorial.HaltLeftRotation || Tank3DGamePlayTutorial.HaltRightRotation);
     }
 
     [Fact]

@@ -85,14 +85,16 @@ internal static class Engine
         frame++;
         now = frame * (double)DeltaTime;
         Input.Advance();
-        foreach (MonoBehaviour mb in Running(false))
-        {
-            if (!Live(mb) || mb.started) continue;
-            mb.started = true;
-            object result;
-            Send(mb, "Start", null, false, out result);
-            if (result is IEnumerator) StartRoutine(mb, (IEnumerator)result);
-        }
+        // Scripts added by a Start also start in this frame.
+        for (List<MonoBehaviour> waiting; (waiting = Running(false)).Count > 0;)
+            foreach (MonoBehaviour mb in waiting)
+            {
+                if (!Live(mb) || mb.started) continue;
+                mb.started = true;
+                object result;
+                Send(mb, "Start", null, false, out result);
+                if (result is IEnumerator) StartRoutine(mb, (IEnumerator)result);
+            }
         Physics.Step(DeltaTime);
         foreach (MonoBehaviour mb in Running(true)) if (Live(mb)) Send(mb, "Update", null, false);
         foreach (Pending p in invokes.ToArray())

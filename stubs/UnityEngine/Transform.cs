@@ -78,7 +78,7 @@ public class Transform : Component, IEnumerable
 
     public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
-    public void LookAt(Transform target) { LookAt(target.position); }
+    public void LookAt(Transform target) { if (target) LookAt(target.position); }
     public void LookAt(Vector3 worldPosition)
     {
         Vector3 d = worldPosition - position;

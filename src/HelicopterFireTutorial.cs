@@ -74,6 +74,7 @@ public class HelicopterFireTutorial : MonoBehaviour
 			{
 				check=false;
 				deltatime=0;
+				fireRocket();
 				yield return new WaitForSeconds (1);
 			}
 			else

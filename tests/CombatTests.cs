@@ -219,6 +219,20 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
+    public void TutorialHelicopterChasesTheTankAndFiresAtIt()
+    {
+        HealthController heli = Helicopter(new Vector3(0, 0, 40), true);
+        heli.GetComponent<NavMeshAgent>().speed = 10;
+        HelicopterFireTutorial tutorial = Fill(heli.gameObject.AddComponent<HelicopterFireTutorial>());
+        tutorial.player = player.gameObject;
+        tutorial.rocketControllers = new[] { Launcher(heli.gameObject, 15) };
+
+        Host.Seconds(1);
+        Assert.True(heli.transform.position.z < 35);
+        Assert.Equal(185f, player.health);
+    }
+
+    [Fact]
     public void TutorialSoldierFiresOnlyOnceItsTankIsDead()
     {
         HealthController tutorialTank = Tank(40, 1);

@@ -38,6 +38,9 @@ public class CameraEffects : MonoBehaviour
     {
         isZoomed = !isZoomed;
         cam.fieldOfView = isZoomed ? zoomedFieldOfView : normalFieldOfView;
+        // Zooming in moves the zoom tutorial on to its fire hint.
+        if (isZoomed)
+            ZoomTutorial.isZoom = true;
         if (null != OnZoomChanged)
             OnZoomChanged.Invoke(isZoomed);
     }

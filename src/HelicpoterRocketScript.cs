@@ -33,12 +33,6 @@ public class HelicpoterRocketScript : MonoBehaviour
 		if (target.gameObject.CompareTag ("Rocket"))
 			return;
 			
-		// The player tank takes damage and the rocket keeps flying; this returns before the
-		// explosion and destruction below.
-		if (target.gameObject.CompareTag ("PlayerTank")) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
-			return;
-		}
 
 
 		if (transform.gameObject != null) {

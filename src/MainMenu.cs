@@ -36,9 +36,12 @@ public class MainMenu : MonoBehaviour
 			OnUpgradePressedEvent();
 	}
 
+	/// <summary>
+	/// Does nothing while a tutorial forbids Back (Constants.IsBackAllowed false).
+	/// </summary>
 	public void BackPressed()
 	{
-		if (OnBackPressed != null)
+		if (Constants.IsBackAllowed && OnBackPressed != null)
 			OnBackPressed();
 	}
 

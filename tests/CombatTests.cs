@@ -17,6 +17,7 @@ public class CombatTests : SceneTest
         GameObject cam = new GameObject("MainCamera");
         cam.tag = "MainCamera";
         cam.transform.position = new Vector3(0, 10, -30);
+        cam.AddComponent<CameraEffects>();
         view = new GameObject("Camera").AddComponent<Camera>();
         view.tag = "cam";
         view.transform.parent = cam.transform;
@@ -26,6 +27,8 @@ public class CombatTests : SceneTest
         level = new GameObject("LevelController").AddComponent<Tank3DLevelController>();
         player = Unit("PlayerTank1", "PlayerTank", new Vector3(0, 0, -5), 4);
         player.iamhit = player.gameObject.AddComponent<AudioSource>();
+        // Heavy, as the stand-in has no ground to stop it: a rocket's push moves it about a unit a second.
+        player.gameObject.AddComponent<Rigidbody>().mass = 5000000;
     }
 
     // A unit with its health bar and effects; an enemy tank also has its agent and AIController child.
@@ -233,6 +236,38 @@ public class CombatTests : SceneTest
     }
 
     [Fact]
+    public void EnemyRocketExplodesOnThePlayersTankAndHitsItOnce()
+    {
+        GameObject heli = new GameObject("Helicopter_01");
+        heli.transform.position = new Vector3(0, 0, 40);
+        heli.transform.eulerAngles = new Vector3(0, 180, 0);
+        Launcher(heli, 15).fire();
+        Host.Seconds(3);
+
+        Assert.Equal(185f, player.health);
+        Assert.Empty(GameObject.FindGameObjectsWithTag("Rocket"));
+        Assert.NotNull(GameObject.Find("explosionParticle(Clone)"));
+    }
+
+    [Fact]
+    public void HelicopterHitByTwoRocketsInOneFrameIsCountedDeadOnce()
+    {
+        HealthController heli = Helicopter(new Vector3(0, 0, 40), true);
+        heli.health = 50;
+        int killed = 0;
+        System.Action count = () => killed++;
+        EnemyScript.OnEnemyKilled += count;
+        LMC.g_enemyUnitsRemaining = 5;
+        Rocket(heli.gameObject, 10);
+        Rocket(heli.gameObject, 10);
+        Host.Seconds(1);
+        EnemyScript.OnEnemyKilled -= count;
+
+        Assert.True(heli == null);
+        Assert.Equal(new[] { 1, 4 }, new[] { killed, LMC.g_enemyUnitsRemaining });
+    }
+
+    [Fact]
     public void TutorialSoldierFiresOnlyOnceItsTankIsDead()
     {
         HealthController tutorialTank = Tank(40, 1);
@@ -307,7 +342,6 @@ public class CombatTests : SceneTest
         launcher.gameObject.AddComponent<BoxCollider>();
         Tank3DSAMCannon cannon = new GameObject("Cannon").AddComponent<Tank3DSAMCannon>();
         launcher.transform.parent = cannon.transform.parent = site.transform;
-        player.gameObject.AddComponent<Rigidbody>();
         player.gameObject.AddComponent<TankController>();
         Host.Frame();
 

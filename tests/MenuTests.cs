@@ -10,7 +10,7 @@ public class MenuTests : SceneTest
     public MenuTests()
     {
         Constants.IsBackAllowed = false;
-        Constants.Selected_Level = 3;
+        Constants.Selected_Level = 0;
         Constants.CURRENT_EPISODE = 0;
         MainMenu.IsTutorialAllowed = true;
         GAManager.DesignEvents.Clear();
@@ -85,15 +85,18 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void UpgradeTutorialLeadsThroughTheStoreIntoLevel4()
+    public void UpgradeTutorialLeadsThroughTheStoreIntoLevel1OnAFreshStart()
     {
         string loaded = null;
         Host.Scenes["LoadingScene"] = () => new GameObject("Switch").AddComponent<SwitchScreenScript>();
-        Host.Scenes["LevelScene4"] = () => loaded = "LevelScene4";
+        Host.Scenes["LevelScene1"] = () => loaded = "LevelScene1";
         Tank3DPostPlayTutorial post = Menu(1, 0, 3).PostPlayTutorial;
         Assert.True(post.gameObject.activeSelf);
         Assert.False(Constants.IsBackAllowed);
 
+        menu.BackPressed(); // forbidden before the upgrade
+        Host.Seconds(2.5f);
+        Assert.Equal("", Text(post.LevelsEnforcer));
         menu.UpgradePressed();
         store.DamagePressed();
         store.UpgradeWithCashPressed();
@@ -112,9 +115,9 @@ public class MenuTests : SceneTest
         menu.PlayPressed();
         Host.Frames(2);
         Assert.True(Tank3DMenuTutorialManager.IsPostPlayTutorialDone());
-        Assert.Equal(4, Tank3DMenuTutorialManager.GetTutorialLevelTrack());
-        Assert.Same(LevelDataLoader.Instance.getLevelData(0, 3), LMC.currentLevelData);
-        Assert.Equal("LevelScene4", loaded);
+        Assert.Equal(1, Tank3DMenuTutorialManager.GetTutorialLevelTrack());
+        Assert.Same(LevelDataLoader.Instance.getLevelData(0, 0), LMC.currentLevelData);
+        Assert.Equal("LevelScene1", loaded);
     }
 
     [Theory]

@@ -242,6 +242,8 @@ public class TutorialTests : SceneTest, IDisposable
     {
         ZoomTutorial.isZoom = false;
         ZoomTutorial t = Fill(new GameObject("ZoomTutorial").AddComponent<ZoomTutorial>());
+        CameraEffects zoom = Tagged("MainCamera", "MainCamera").AddComponent<CameraEffects>();
+        t.cam = zoom.gameObject.AddComponent<Camera>();
         t.textmesh = t.tutorialText.AddComponent<TextMesh>();
         t.textmesh.text = "Hit zoom to see farther";
         Host.Frame();
@@ -250,7 +252,7 @@ public class TutorialTests : SceneTest, IDisposable
         Host.Seconds(1);
         Assert.Equal("Hit zoom to see farther", t.textmesh.text);
         Assert.Equal("11000", shown());
-        ZoomTutorial.isZoom = true;
+        zoom.changeZoom();
         Host.Seconds(1.8f);
         Assert.False(ZoomTutorial.isZoom);
         Assert.Equal("10101", shown());

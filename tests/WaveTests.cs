@@ -74,7 +74,6 @@ public class WaveTests : SceneTest
         addHealth(playerTank).iamhit = playerTank.AddComponent<AudioSource>();
         hud = new GameObject("HUD").AddComponent<HudScript>();
         hud.escapedText = new GameObject("Escaped").AddComponent<TextMesh>();
-        hud.remainingText = new GameObject("Remaining").AddComponent<TextMesh>();
 
         GameObject spawnerObject = new GameObject("EnemySpawnManager");
         spawnerObject.SetActive(false);
@@ -151,12 +150,12 @@ public class WaveTests : SceneTest
         Host.Seconds(3f);
         Assert.Equal(1, LMC.g_enemiesEscaped);
         Assert.Equal("Escaped: 1/2", hud.escapedText.text);
-        Assert.Equal("Remaining: 2", hud.remainingText.text);
+        Assert.DoesNotContain(Host.Log, line => line.Contains("Exception"));
         Assert.Equal(1, LMC.totalEnemyUnitsInScene);
         Assert.False(player.isPlayerDead());
 
         Host.Seconds(2f);
-        Assert.Equal(2, LMC.g_enemiesEscaped);
+        Assert.Equal("Escaped: 2/2", hud.escapedText.text);
         Assert.True(LMC.gameplayOver);
         Assert.True(player == null);
         Assert.Equal(new[] { "Level4:EnemyEscaped1", "Level4:EnemyEscaped2" }, GAManager.DesignEvents);

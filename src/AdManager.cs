@@ -88,6 +88,9 @@ public class AdManager
             return;
         }
 
+        if (interstitial != null) {
+            interstitial.Destroy ();
+        }
         interstitial = new InterstitialAd (AdMob_AllInterstitial);
         AdRequest request =
             new AdRequest.Builder()

@@ -220,8 +220,8 @@ public class HealthController : MonoBehaviour {
                 currentBatchid = GetComponentInChildren<AIController>().batchIdForHelp; 
             }
 
-            // Helicopters and tank soldiers are left out of the help call.
-            if (tank != null && tank.name != "Helicopter_01" && tank.name != "SoldierPrefabBlockyTank" && tank.GetComponentInChildren<AIController>().canGoForHelp && tank.GetComponentInChildren<AIController>().batchId == currentBatchid)
+            // Helicopters and soldiers are left out of the help call.
+            if (tank != null && tank.name != "Helicopter_01" && tank.name != "SoldierPrefabBlockyTank" && tank.name != "SoldierPrefab" && tank.GetComponentInChildren<AIController>().canGoForHelp && tank.GetComponentInChildren<AIController>().batchId == currentBatchid)
             {
                 Vector3 playerpos = GameObject.FindGameObjectWithTag("PlayerTank").transform.position;
                 tank.GetComponent<NavMeshAgent>().SetDestination(playerpos);
@@ -238,7 +238,7 @@ public class HealthController : MonoBehaviour {
     public GameObject[] ObjectsToDisable;
     /// <summary>
     /// Runs once per kill: pays rewards for non-player units, strips AI and pathing, blackens the
-    /// wreck, throws off gun and turret, then destroys the object.
+    /// wreck, throws off gun and turret, then destroys the object TimeToReclaim seconds later.
     /// </summary>
     private void DelayedDestroy()
     {
@@ -334,7 +334,7 @@ public class HealthController : MonoBehaviour {
             forceVectorTurret.Set((float)UnityEngine.Random.Range(n, x), forceVectorTurret.y, (float)UnityEngine.Random.Range(y, z));
             turret.rigidbody.AddForce(forceVectorTurret, ForceMode.Impulse);
         }
-        Destroy(this.gameObject);
+        StartCoroutine(DestroyAfterTime());
     }
     IEnumerator DestroyAfterTime()
     {

@@ -20,8 +20,7 @@ public class HelicopterRocketController : RocketController
 		// Use this for initialization
 		void Start()
 		{
-				// Overrides the inspector value. fireBullets lowers it to 20, and later fire calls
-				// keep using 20.
+				// Overrides the inspector value; fireBullets flies its bullets at 20 instead.
 				rocketSpeed = 100f;
 		}
 		
@@ -47,8 +46,9 @@ public class HelicopterRocketController : RocketController
 				t.transform.parent = this.gameObject.transform;
 				Vector3 rotationVector = new Vector3(0, 0, rocketSpeed);
 				rotationVector = transform.TransformDirection(rotationVector);
-				// Reuses the rocket from the last fire or fireBullets call; this overload
-				// instantiates only smoke, so one of those must have run first.
+				// The rocket is launched facing the target.
+				rocketPrefab = Instantiate(rocketConstant, transform.position, Quaternion.LookRotation(player.position - transform.position)) as ConstantForce;
+				rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);
 				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
 				rocket.damage = this.damage;
 				Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);
@@ -57,14 +57,14 @@ public class HelicopterRocketController : RocketController
 		public void fireBullets()
 		{
 				Debug.Log("Fire Bullet ");
-				this.rocketSpeed = 20;
+				float bulletSpeed = 20;
 				rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
-				rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);		
+				rocketPrefab.relativeForce = new Vector3(0, 0, bulletSpeed);		
 				float rotationX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
 				float rotationZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
 				// Velocity comes from yaw alone, with y zero. At 90 degrees yaw it is about (20,
 				// 0, 0.016), because 3.14 stands in for pi.
-				rocketPrefab.rigidbody.velocity = new Vector3(rotationX * rocketSpeed, 0, rotationZ * rocketSpeed);
+				rocketPrefab.rigidbody.velocity = new Vector3(rotationX * bulletSpeed, 0, rotationZ * bulletSpeed);
 				
 				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
 				rocket.damage = this.damage;

@@ -56,15 +56,15 @@ public class HelicpoterMoving : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Polls every 0.2s while the tank stays in the trigger; deltatime only grows by one frame's
-	/// delta per poll, so reaching reloadTime takes many polls.
+	/// Polls every 0.2s while the tank stays in the trigger; deltatime grows by those 0.2s, so a
+	/// rocket leaves once reloadTime has passed.
 	/// </summary>
 	IEnumerator OnTriggerStayDelay ()
 	{
 		while (isTriggerStay) {
 			if (collision.gameObject.tag == "PlayerTank") {
 				target = collision.gameObject.transform;
-				deltatime += Time.deltaTime;
+				deltatime += 0.2f;
 
 				// Tutorial helicopters never fire.
 				if (check && deltatime >= reloadTime && !isTutorial) {
@@ -88,6 +88,7 @@ public class HelicpoterMoving : MonoBehaviour
 		if (collision.gameObject.tag == "PlayerTank") {
 			setDeafult ();
 			isTriggerStay = false;
+			StopAllCoroutines ();
 		}
 	}
 

@@ -41,13 +41,10 @@ public class SingleJoyStickController : MonoBehaviour
         
 	}
 
-    /// <summary>
-    /// The finger lifted handler added in OnEnable stays attached here; only the move handler is
-    /// removed.
-    /// </summary>
     private void OnDisable()
     {
         joystick.JoystickMovedEvent -= new JoystickMoveEventHandler(OnMove);
+        joystick.FingerLiftedEvent -= new FingerLiftedEventHandler(OnFingerLifted);
     }
 
     private void OnMove(Vector3 dragVector)

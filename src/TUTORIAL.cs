@@ -10,8 +10,7 @@ public class TUTORIAL : MonoBehaviour
     public Transform ButtonFire, ButtonZoom, ButtonPause, Tank1, Tank2, Tank3;
     public Transform TankEncounter1, TankEncounter2, TankEncounter3, TankEncounter0;
     /// <summary>
-    /// These are static, so they outlive this object. OnDisable resets movement, rotation and left
-    /// rotation, but not right rotation.
+    /// These are static, so they outlive this object. OnDisable resets them all.
     /// </summary>
     public static bool HaltRotation, HaltLeftRotation, HaltRightRotation, HaltMovement = false;
     public Transform ArrowAnimator;
@@ -39,6 +38,7 @@ public class TUTORIAL : MonoBehaviour
         HaltMovement = false;
         HaltRotation = false;
         HaltLeftRotation = false;
+        HaltRightRotation = false;
     }
     // Use this for initialization
     IEnumerator Start()
@@ -401,7 +401,7 @@ public class TUTORIAL : MonoBehaviour
 
     /// <summary>
     /// Zooming in starts the Tank2 step. Zooming out releases the controls and starts the Tank3
-    /// step.
+    /// step; later zoom changes are left alone.
     /// </summary>
     void OnZoomChanged(bool isZoomed)
     {
@@ -429,7 +429,8 @@ public class TUTORIAL : MonoBehaviour
             StartCoroutine(WaitTankKill(3));
             ZoomArrow.gameObject.SetActive(false);
             ZoomButton.gameObject.SetActive(false);
-            ButtonFire.gameObject.SetActive(false);
+            FireButton.gameObject.SetActive(false);
+            ZoomDone = true;
         }
     }
 

@@ -20,7 +20,8 @@ public class Tank3DAnimator : MonoBehaviour
     }
     void OnDisable()
     {
-        // Leaves every arrow visible while the script is disabled.
+        // Leaves every arrow visible while the script is disabled; OnEnable starts the trail again.
+        StopAllCoroutines();
         foreach (var arrow in Arrows)
         {
             if (arrow != null)
@@ -36,12 +37,12 @@ public class Tank3DAnimator : MonoBehaviour
             // With ArrowsPerSecond at 4, one arrow appears every 0.25 seconds; a value of zero
             // makes the wait infinite.
             yield return new WaitForSeconds(1f / ArrowsPerSecond);
-            Arrows[index++].gameObject.SetActive(true);
             if (index == Arrows.Length)
             {
                 index = 0;
                 HideArrows();
             }
+            Arrows[index++].gameObject.SetActive(true);
         }
     }
 

@@ -19,7 +19,11 @@ public partial class Tank3DEncounter : MonoBehaviour
 
     void OnTriggerExit(Collider other)
     {
-
+        if (other.gameObject.tag == "PlayerTank")
+        {
+            isTriggerStay = false;
+            StopAllCoroutines();
+        }
     }
     void OnTriggerStay(Collider other)
     {

@@ -17,8 +17,8 @@ public partial class Tank3DEncounter : MonoBehaviour
 		{
 			collision = col;
 			isTriggerStay = true;
-			// The coroutine is started by its name, so the string must match the method name. Each
-			// entry starts another loop.
+			// The coroutine is started by its name, so the string must match the method name. Leaving
+			// the zone stops it.
 			StartCoroutine("OnTriggerStayDelay");
 		}
 	}

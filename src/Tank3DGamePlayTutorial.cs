@@ -341,8 +341,8 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
         ZoomButton.gameObject.SetActive(true);
     }
     /// <summary>
-    /// ZoomDone is never set in this class, so every zoom change runs; a zoom-in moves to Tank2 and
-    /// a zoom-out moves to Tank3.
+    /// A zoom-in moves to Tank2 and a zoom-out moves to Tank3; ZoomDone then leaves later zoom
+    /// changes alone.
     /// </summary>
     void OnZoomChanged(bool isZoomed)
     {
@@ -369,7 +369,8 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
             ZoomArrow.gameObject.SetActive(false);
             ZoomButton.gameObject.SetActive(false);
             HaltRightRotation = false;
-            ButtonFire.gameObject.SetActive(false);
+            FireButton.gameObject.SetActive(false);
+            ZoomDone = true;
         }
     }
 

@@ -54,11 +54,10 @@ public class Tank3DGamePlayTutorialZoom : MonoBehaviour
 	{
 		Tank3DEncounter.OnTankEncounter -= OnTankEncounter;
 		CameraEffects.OnZoomChanged -= OnZoomChanged;
-		// HaltRightRotation is not reset here, so it keeps its last value after the tutorial is
-		// disabled.
 		HaltMovement = false;
 		HaltRotation = false;
 		HaltLeftRotation = false;
+		HaltRightRotation = false;
 	}
 
 	// Use this for initialization
@@ -364,7 +363,7 @@ public class Tank3DGamePlayTutorialZoom : MonoBehaviour
 	}
 
 	/// <summary>
-	/// ZoomDone is never set here, so both branches run on every zoom change.
+	/// Runs until the first zoom-out; ZoomDone then leaves later zoom changes alone.
 	/// </summary>
 	void OnZoomChanged(bool isZoomed)
 	{
@@ -397,8 +396,8 @@ public class Tank3DGamePlayTutorialZoom : MonoBehaviour
 			
 			ZoomArrow.gameObject.SetActive(false);
 			ZoomButton.gameObject.SetActive(false);
-			// ButtonFire was enabled above and is hidden again here, so it ends up inactive.
-			ButtonFire.gameObject.SetActive(false);
+			FireButton.gameObject.SetActive(false);
+			ZoomDone = true;
 		}
 	}
 

@@ -20,8 +20,8 @@ public class Tank3DPostPlayTutorial : MonoBehaviour
 	public Transform Level2Enforcer;
 
 	/// <summary>
-	/// id is 0 after the store opens and 1 after the engine is chosen; it picks which path the
-	/// upgrade step takes.
+	/// id is 0 after the store opens and 1 after the engine is chosen, so the engine shows the
+	/// upgrade highlight only once.
 	/// </summary>
 	int id;
 	bool AvoidTurret;
@@ -104,9 +104,9 @@ public class Tank3DPostPlayTutorial : MonoBehaviour
 	{
 		UpgradeEnforcer.gameObject.SetActive(false);
 
-		if (id == 0)
+		if (!Constants.IsBackAllowed)
 		{
-			// Back is allowed again only here, after the first upgrade on the turret path.
+			// Back is allowed again only here, after the first upgrade on either path.
 			AvoidTurret = true;
 			CashButton.gameObject.SetActive(false);
 			Constants.IsBackAllowed = true;

@@ -46,9 +46,8 @@ public class soldiertutorial : MonoBehaviour
 		while (isTriggerStay) {
 			if (collision.gameObject.tag == "PlayerTank") {
 				target = collision.gameObject.transform;
-				// Adds the last frame's time, not the 0.5s wait. At 60 fps that is about 0.017 per
-				// pass, so a reloadTime of 0.3 needs about 18 passes, roughly 9 seconds.
-				deltatime += Time.deltaTime;
+				// Adds the 0.5s wait of each pass.
+				deltatime += 0.5f;
 				// check stays false during fireRocket and is set back at its end.
 				if (check && tankHealth.health <= 0 && deltatime >= reloadTime) {
 					check = false;
@@ -63,6 +62,14 @@ public class soldiertutorial : MonoBehaviour
 			yield return new WaitForSeconds (0.5f);
 		}
 		yield return null;
+	}
+
+	void OnTriggerExit (Collider col)
+	{
+		if (col.gameObject.tag == "PlayerTank") {
+			isTriggerStay = false;
+			StopAllCoroutines ();
+		}
 	}
 
 	public void fireRocket ()

@@ -57,5 +57,10 @@ namespace GoogleMobileAds.Api
 			if (AdClosed != null)
 				AdClosed(this, EventArgs.Empty);
 		}
+
+		public void Destroy()
+		{
+			loadTime = float.MaxValue;
+		}
 	}
 }

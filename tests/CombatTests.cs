@@ -144,12 +144,14 @@ public class CombatTests : SceneTest
         Assert.Equal(0, Constants.currentCash);
 
         Host.Seconds(0.2f);
-        Assert.True(enemy == null);
+        Assert.True(enemy != null && enemy.gun != null);
         Assert.Equal(new[] { 700, 5, 1, 2 }, new[] { Constants.currentCash, Constants.currentCoin, deaths, level.RemainingEnemies() });
         Assert.Equal(new Color(0, 0, 0), hull.materials[0].color);
         Assert.Equal(5f, enemy.gun.rigidbody.velocity.y);
         Assert.Equal(5f, enemy.turret.rigidbody.velocity.y);
         Assert.NotNull(GameObject.Find("explosionParticle(Clone)"));
+        Host.Seconds(5);
+        Assert.True(enemy == null);
     }
 
     [Fact]
@@ -211,10 +213,10 @@ public class CombatTests : SceneTest
         HelicpoterMoving moving = Fill(heli.gameObject.AddComponent<HelicpoterMoving>());
         moving.rocketControllers = new[] { Launcher(heli.gameObject, 15) };
 
-        Host.Seconds(3.9f);
+        Host.Seconds(2.5f);
         Assert.Equal(200f, player.health);
         Assert.True(heli.transform.position.z < 30);
-        Host.Seconds(0.5f);
+        Host.Seconds(0.4f);
 
         Assert.Equal(185f, player.health);
         Assert.Equal(1, player.iamhit.plays);
@@ -285,10 +287,20 @@ public class CombatTests : SceneTest
         Host.Seconds(6);
         Assert.Equal(new[] { 0, 0 }, new[] { shot.plays, tutorial.anim.GetInteger("Anim") });
         tutorialTank.getHitWithDamage(100);
-        Host.Seconds(1);
+        Host.Seconds(0.5f);
 
         Assert.Equal(new[] { 1, 2 }, new[] { shot.plays, tutorial.anim.GetInteger("Anim") });
         Assert.Equal(185f, player.health);
+        player.transform.position = new Vector3(0, 0, -100);
+        Host.Seconds(1);
+        Assert.Equal(1, shot.plays);
+        player.transform.position = new Vector3(0, 0, -5);
+        Host.Frame();
+        player.transform.position = new Vector3(0, 0, -100);
+        Host.Frame();
+        player.transform.position = new Vector3(0, 0, -5);
+        Host.Seconds(0.8f);
+        Assert.Equal(4, shot.plays);
     }
 
     [Fact]
@@ -308,8 +320,8 @@ public class CombatTests : SceneTest
         launcher.fire(player.transform);
         GameObject[] rockets = GameObject.FindGameObjectsWithTag("Rocket");
 
-        Assert.Equal(2, rockets.Length);
-        Assert.Equal(new Vector3(0, 0, 20), rockets[1].GetComponent<ConstantForce>().relativeForce);
+        Assert.Equal(3, rockets.Length);
+        Assert.Equal(new Vector3(0, 0, 100), rockets[1].GetComponent<ConstantForce>().relativeForce);
         Assert.Equal(15f, rockets[1].GetComponent<HelicpoterRocketScript>().damage);
         Assert.Equal(2, launcher.transform.childCount);
     }
@@ -351,7 +363,7 @@ public class CombatTests : SceneTest
         enemy.getHitWithDamage(100);
         enemy.getHitWithDamage(100);
         player.getHitWithDamage(300);
-        Host.Seconds(3.1f);
+        Host.Seconds(8.1f);
 
         Assert.Equal(1000, Constants.currentCash);
         Assert.True(enemy == null && site == null && player == null);
@@ -381,7 +393,7 @@ public class CombatTests : SceneTest
         soldier.getHitWithDamage(150);
         Assert.Equal(new[] { 0, 1 }, new[] { Constants.currentCash, hitSound.plays });
         tankSoldier.getHitWithDamage(150);
-        Host.Seconds(3.1f);
+        Host.Seconds(8.1f);
         Assert.Equal(700, Constants.currentCash);
         Assert.True(tankSoldier == null);
     }
@@ -412,6 +424,7 @@ public class CombatTests : SceneTest
         AI(caller).batchIdForHelp = 2;
         AI(busy).canGoForHelp = false;
         AI(silent).minHealthForHelp = 100;
+        Unit("SoldierPrefab", "EnemyTank", new Vector3(0, 0, 60), 2);
         Host.Frame();
 
         caller.getHitWithDamage(40);

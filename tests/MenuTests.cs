@@ -135,7 +135,7 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
-    public void EnginePathLeadsToTheUpgradeButNotToBack()
+    public void EnginePathLeadsToTheUpgradeAndThenToBack()
     {
         Tank3DPostPlayTutorial post = Menu(1, 0, 3).PostPlayTutorial;
         menu.UpgradePressed();
@@ -147,7 +147,7 @@ public class MenuTests : SceneTest
         store.UpgradeWithCashPressed();
         Host.Seconds(2.5f);
         Assert.False(post.UpgradeEnforcer.gameObject.activeSelf);
-        Assert.False(Constants.IsBackAllowed);
-        Assert.Equal("", Text(post.BackEnforcer));
+        Assert.True(Constants.IsBackAllowed);
+        Assert.Equal("Hit back button to go back", Text(post.BackEnforcer));
     }
 }

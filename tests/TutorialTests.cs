@@ -16,6 +16,7 @@ public class TutorialTests : SceneTest, IDisposable
     // States the versions share: turn right to Tank2, fire at it, zoom out.
     const string RightStep = TurnRight + " | Movement LeftRotation | ButtonFire Right TurretMonitor", AimStep = Aim + " | Movement Rotation | ButtonFire FireButton",
         ZoomOutStep = ZoomOut + " | Movement Rotation | ButtonFire ButtonZoom ZoomButton ZoomArrow";
+    static readonly string[] Flags = { "Movement", "Rotation", "LeftRotation", "RightRotation" };
     const string Funnel = "Welcome:Play:Battle:Joystick", Tank1 = Funnel + ":FireTank1", Zoomed = Tank1 + ":Zoom", Tank2 = Zoomed + ":FireTank2", Tank3 = Tank2 + ":FireTank3", Result = Tank3 + ":Result";
 
     public TutorialTests()
@@ -49,8 +50,7 @@ public class TutorialTests : SceneTest, IDisposable
     // does; returns after each step the typed text, the Halt flags set and the hints shown.
     static List<string> PlayBattle<T>(bool turretStep) where T : MonoBehaviour
     {
-        string[] flags = { "Movement", "Rotation", "LeftRotation", "RightRotation" };
-        foreach (string flag in flags)
+        foreach (string flag in Flags)
             typeof(T).GetField("Halt" + flag).SetValue(null, false);
         GameObject camera = Tagged("MainCamera", "MainCamera");
         camera.AddComponent<Camera>();
@@ -77,7 +77,7 @@ public class TutorialTests : SceneTest, IDisposable
         {
             act();
             Host.Seconds(5);
-            states.Add(text.text.Replace('\n', ' ') + " | " + string.Join(" ", flags.Where(f => (bool)typeof(T).GetField("Halt" + f).GetValue(null)))
+            states.Add(text.text.Replace('\n', ' ') + " | " + string.Join(" ", Flags.Where(f => (bool)typeof(T).GetField("Halt" + f).GetValue(null)))
                 + " | " + string.Join(" ", "ButtonFire ButtonZoom FireButton ZoomButton ZoomArrow Left Right JoystickPressArrow TurretMonitor".Split(' ').Where(h => part(h).activeSelf)));
         };
         Action<string> kill = tank => part(tank).GetComponent<HealthController>().health = 0;
@@ -100,7 +100,11 @@ public class TutorialTests : SceneTest, IDisposable
         kill("Tank3");
         Host.Seconds(2.1f);
         Assert.False(part("TutorialPanel").activeSelf);
-        return states.Skip(1).ToList();
+        // Zooming in and out again after the last step changes nothing.
+        step(zoom.changeZoom);
+        step(zoom.changeZoom);
+        Assert.Equal(states[^3], states[^1]);
+        return states.Skip(1).SkipLast(2).ToList();
     }
 
     [Fact]
@@ -113,7 +117,7 @@ public class TutorialTests : SceneTest, IDisposable
             RightStep,
             "Great ! There is a soldier standing. Kill it | Movement Rotation | ButtonFire FireButton",
             ZoomOutStep,
-            Last + " |  | ButtonZoom" }, PlayBattle<Tank3DGamePlayTutorial>(true));
+            Last + " |  | ButtonFire ButtonZoom" }, PlayBattle<Tank3DGamePlayTutorial>(true));
         Assert.Equal(new[] { Tank1, Zoomed, Tank2, Tank3, Result }, GAManager.DesignEvents);
         Assert.True(Object.FindObjectOfType<tempEvent>().ZoomDummy.activeSelf);
     }
@@ -128,7 +132,7 @@ public class TutorialTests : SceneTest, IDisposable
             RightStep,
             AimStep,
             AimStep,
-            Last + " |  | " }, PlayBattle<TUTORIAL>(true));
+            Last + " |  | ButtonFire" }, PlayBattle<TUTORIAL>(true));
         Assert.Equal(new[] { Tank1, Funnel, Zoomed, Tank2, Tank3, Result }, GAManager.DesignEvents);
     }
 
@@ -140,7 +144,7 @@ public class TutorialTests : SceneTest, IDisposable
             RightStep,
             AimStep,
             ZoomOutStep,
-            Last + " |  | ButtonZoom" }, PlayBattle<Tank3DGamePlayTutorialZoom>(false));
+            Last + " |  | ButtonFire ButtonZoom" }, PlayBattle<Tank3DGamePlayTutorialZoom>(false));
         Assert.Equal(new[] { Tank1, Zoomed, Tank2, Tank3, Result }, GAManager.DesignEvents);
     }
 
@@ -176,6 +180,16 @@ public class TutorialTests : SceneTest, IDisposable
         Assert.Single(ids);
         Host.Seconds(0.3f);
         Assert.Equal(2, ids.Count);
+        player.transform.position = new Vector3(0, 0, -30);
+        Host.Seconds(6);
+        Assert.Equal(2, ids.Count);
+        player.transform.position = Vector3.zero;
+        Host.Frame();
+        player.transform.position = new Vector3(0, 0, -30);
+        Host.Frame();
+        player.transform.position = Vector3.zero;
+        Host.Seconds(5.1f);
+        Assert.Equal(5, ids.Count);
     }
 
     [Fact]
@@ -211,7 +225,7 @@ public class TutorialTests : SceneTest, IDisposable
         Func<string> shown = () => On(animator.Arrows.Select(a => a.gameObject).ToArray());
         trail.SetActive(true);
         Assert.Equal("000", shown());
-        foreach (string expected in new[] { "100", "110", "000", "100" })
+        foreach (string expected in new[] { "100", "110", "111", "100" })
         {
             Host.Seconds(0.3f);
             Assert.Equal(expected, shown());
@@ -365,15 +379,21 @@ public class TutorialTests : SceneTest, IDisposable
         Assert.Equal("11", Done(monitor));
     }
 
-    [Fact]
-    public void LeavingTheBattleTutorialReleasesEveryHaltFlag()
+    static void Released<T>() where T : MonoBehaviour
     {
-        new GameObject("Tutorial").AddComponent<Tank3DGamePlayTutorial>();
-        Tank3DGamePlayTutorial.HaltMovement = Tank3DGamePlayTutorial.HaltRotation = true;
-        Tank3DGamePlayTutorial.HaltLeftRotation = Tank3DGamePlayTutorial.HaltRightRotation = true;
+        new GameObject("Tutorial").AddComponent<T>();
+        foreach (string flag in Flags)
+            typeof(T).GetField("Halt" + flag).SetValue(null, true);
         Host.Clear();
-        Assert.False(Tank3DGamePlayTutorial.HaltMovement || Tank3DGamePlayTutorial.HaltRotation
-            || Tank3DGamePlayTutorial.HaltLeftRotation || Tank3DGamePlayTutorial.HaltRightRotation);
+        Assert.DoesNotContain(Flags, flag => (bool)typeof(T).GetField("Halt" + flag).GetValue(null));
+    }
+
+    [Fact]
+    public void LeavingABattleTutorialReleasesEveryHaltFlag()
+    {
+        Released<Tank3DGamePlayTutorial>();
+        Released<TUTORIAL>();
+        Released<Tank3DGamePlayTutorialZoom>();
     }
 
     [Fact]

@@ -157,7 +157,7 @@ public class WaveTests : SceneTest
         Host.Seconds(2f);
         Assert.Equal("Escaped: 2/2", hud.escapedText.text);
         Assert.True(LMC.gameplayOver);
-        Assert.True(player == null);
+        Assert.True(player.isPlayerDead());
         Assert.Equal(new[] { "Level4:EnemyEscaped1", "Level4:EnemyEscaped2" }, GAManager.DesignEvents);
     }
 

@@ -77,6 +77,11 @@ public class MonoBehaviour : Behaviour
         foreach (Coroutine r in Engine.routines)
             if (ReferenceEquals(r.root, routine)) r.done = true;
     }
+    public void StopAllCoroutines()
+    {
+        foreach (Coroutine r in Engine.routines)
+            if (ReferenceEquals(r.owner, this)) r.done = true;
+    }
 
     public static void print(object message) { Debug.Log(message); }
 }

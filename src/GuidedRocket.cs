@@ -27,27 +27,27 @@ public class GuidedRocket : RocketScript
         }
         else
         {
-            target = isTransformer(target);
+            target = resolveTransformerTarget(target);
         }
         lerpFactor = 0.99f;
     }
 
-    void OnCollisionEnter(Collision target)
+    void OnCollisionEnter(Collision collision)
     {
 #region RocketLogic
 				// Other rockets and anything under the player's root are ignored, so the rocket
 				// flies through them without exploding.
-				if(target.gameObject.CompareTag("Rocket")) {
+				if(collision.gameObject.CompareTag("Rocket")) {
 						return;
 				}
-				if(target.transform.root.gameObject.CompareTag("PlayerTank")) {
+				if(collision.transform.root.gameObject.CompareTag("PlayerTank")) {
 						return;
 				}
 #endregion
 
         if (this.transform.gameObject != null)
         {
-            ContactPoint contactPoint = target.contacts[0];
+            ContactPoint contactPoint = collision.contacts[0];
             // The first contact gives the point and normal; the explosion's up axis follows the
             // hit surface.
             Quaternion rotation = Quaternion.FromToRotation(Vector3.up, contactPoint.normal);
@@ -61,34 +61,34 @@ public class GuidedRocket : RocketScript
             KillObject();
 
 
-            if (target.gameObject.CompareTag("PlayerTank"))
+            if (collision.gameObject.CompareTag("PlayerTank"))
             {
                 if (!IsBullet)
                 {
                     GameObject.FindGameObjectWithTag("MainCamera").GetComponent<CameraEffects>().hitShakeCamera();
                 }
-                target.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
+                collision.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
                 // Each of x and z gets +0.7 or -0.7 with even odds, times 5,000,000: 3,500,000 per
                 // axis, about 4,950,000 in total.
-                target.rigidbody.AddForce(new Vector3(Random.Range(0, 10) % 2 == 0 ? 0.7f : -0.7f, 0, Random.Range(0, 10) % 2 == 0 ? 0.7f : -0.7f) * 5000000, ForceMode.Impulse);
+                collision.rigidbody.AddForce(new Vector3(Random.Range(0, 10) % 2 == 0 ? 0.7f : -0.7f, 0, Random.Range(0, 10) % 2 == 0 ? 0.7f : -0.7f) * 5000000, ForceMode.Impulse);
             }
-            else if (target.gameObject.CompareTag("EnemyTank") || target.gameObject.CompareTag("enemy") || target.gameObject.CompareTag("heli"))
+            else if (collision.gameObject.CompareTag("EnemyTank") || collision.gameObject.CompareTag("enemy") || collision.gameObject.CompareTag("heli"))
             {
 
                 // A Helicopter_01 root takes 60 extra damage before the normal damage. The death
                 // animation plays only if this extra hit brings health to 0 or below.
-                if(target.gameObject.transform.root.gameObject.name == "Helicopter_01")
+                if(collision.gameObject.transform.root.gameObject.name == "Helicopter_01")
                 {
                     
-                    target.gameObject.GetComponent<HealthController>().getHitWithDamage(60);                    
-                    if (target.gameObject.GetComponent<HealthController>().health <= 0)
+                    collision.gameObject.GetComponent<HealthController>().getHitWithDamage(60);                    
+                    if (collision.gameObject.GetComponent<HealthController>().health <= 0)
                     {
-                        target.gameObject.GetComponent<EnemyCopterScript>().playDeathAnimation();
+                        collision.gameObject.GetComponent<EnemyCopterScript>().playDeathAnimation();
                     }
                         
                     
                 }
-                target.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
+                collision.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
                 GameObject playerTank = GameObject.FindGameObjectWithTag("PlayerTank");
                 if (playerTank != null)
                 {
@@ -97,32 +97,32 @@ public class GuidedRocket : RocketScript
                     {
                         // Targets without a NavMeshAgent in their parents throw here. The damage
                         // above still counts, and only the chase toward the player is skipped.
-                        if (target.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
-                            target.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(plPos);
+                        if (collision.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
+                            collision.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(plPos);
                     }
                     catch(System.Exception e){ }
                 }
             }
-            else if (target.transform.root.gameObject.CompareTag("EnemyTank"))
+            else if (collision.transform.root.gameObject.CompareTag("EnemyTank"))
             {
                 // A child collider of an enemy tank passes the damage to the HealthController on
                 // the root.
-                target.transform.root.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
+                collision.transform.root.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
                 GameObject playerTank = GameObject.FindGameObjectWithTag("PlayerTank");
                 if (playerTank != null)
                 {
                     Vector3 plPos = playerTank.transform.position;
                     try
                     {
-                        if (target.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
-                            target.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(plPos);
+                        if (collision.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
+                            collision.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(plPos);
                     }
                     catch (System.Exception e) { }
                 }
             }
-            else if (target.gameObject.CompareTag("SAM"))
+            else if (collision.gameObject.CompareTag("SAM"))
             {
-                    target.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
+                    collision.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
             }
         }
     }
@@ -180,10 +180,10 @@ public class GuidedRocket : RocketScript
         foreach (var t in ctargets)
         {
             Debug.LogError("Current1 :" + t.transform.root.gameObject);
-            float Angle = Vector3.Angle(transform.forward, t.transform.position - transform.position);
+            float angle = Vector3.Angle(transform.forward, t.transform.position - transform.position);
             // Keeps only colliders more than 30 degrees off the rocket's forward axis whose root
             // has one of these names.
-            if (Angle > 30)
+            if (angle > 30)
             {
                 if (t.transform.root.gameObject.name == "Transformer" || t.transform.root.gameObject.name == "EnemyTank" || t.transform.root.gameObject.name == "EnemyBot-1")
                 {
@@ -195,17 +195,17 @@ public class GuidedRocket : RocketScript
         }
         if (suitableTargets.Count > 0)
         {
-            GameObject fut = suitableTargets[0];
+            GameObject nearest = suitableTargets[0];
             foreach (var possibleTarget in suitableTargets)
             {
                 // Nearest by straight-line distance. On a tie the earlier entry stays.
-                if (Mathf.Abs((possibleTarget.transform.position - transform.position).magnitude) < Mathf.Abs((fut.transform.position - transform.position).magnitude))
+                if (Mathf.Abs((possibleTarget.transform.position - transform.position).magnitude) < Mathf.Abs((nearest.transform.position - transform.position).magnitude))
                 {
-                    fut = possibleTarget;
+                    nearest = possibleTarget;
                 }
-                Debug.LogError(fut);
+                Debug.LogError(nearest);
             }
-            return isTransformer(fut);
+            return resolveTransformerTarget(nearest);
         }
         return null;       
     }
@@ -214,7 +214,7 @@ public class GuidedRocket : RocketScript
     /// For a Transformer, returns it if HIPS is active, else the "follow" child of an active
     /// FlyingBot. Anything else, including null, comes back unchanged.
     /// </summary>
-    GameObject isTransformer(GameObject suitableTarget)
+    GameObject resolveTransformerTarget(GameObject suitableTarget)
     {
         if (suitableTarget != null && suitableTarget.name == "Transformer")
         {

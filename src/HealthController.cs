@@ -62,9 +62,9 @@ public class HealthController : MonoBehaviour {
         if (this.gameObject.CompareTag("EnemyTank") || this.gameObject.CompareTag("SAM"))
         {
 
-            Vector3 vel = MainCameraObject.WorldToScreenPoint(this.gameObject.transform.position);
+            Vector3 screenPos = MainCameraObject.WorldToScreenPoint(this.gameObject.transform.position);
             if (HealthBarSlider != null)
-                HealthBarSlider.transform.localPosition = new Vector3(vel.x - 20, vel.y + Screen.height / 40, 0);
+                HealthBarSlider.transform.localPosition = new Vector3(screenPos.x - 20, screenPos.y + Screen.height / 40, 0);
         }
     }
 
@@ -123,7 +123,7 @@ public class HealthController : MonoBehaviour {
         Vector3 particlePos = gameObject.transform.position;
         if (this.gameObject.CompareTag("EnemyTank"))
         {
-            GameObject HitParticle = Instantiate(hitParticleSystem, particlePos, Quaternion.Euler(new Vector3(0, -170.0833f, 0))) as GameObject;
+            Instantiate(hitParticleSystem, particlePos, Quaternion.Euler(new Vector3(0, -170.0833f, 0)));
             if (health <= 0)
             {
                 if (enemyDown != null)
@@ -169,11 +169,11 @@ public class HealthController : MonoBehaviour {
         {
             iamhit.clip = Resources.Load<AudioClip>("Blocky SOund/hit");
             iamhit.Play();
-            GameObject HitParticle = Instantiate(hitParticleSystem, particlePos, Quaternion.Euler(new Vector3(0, -170.0833f, 0))) as GameObject;
+            Instantiate(hitParticleSystem, particlePos, Quaternion.Euler(new Vector3(0, -170.0833f, 0)));
             if (health <= 0)
             {
 
-                GameObject BulletExplodeParticle = Instantiate(explosionParticle, particlePos, Quaternion.Euler(new Vector3(-90, 0, 0))) as GameObject;
+                Instantiate(explosionParticle, particlePos, Quaternion.Euler(new Vector3(-90, 0, 0)));
                 DelayedDestroy();
             }
         }
@@ -181,7 +181,7 @@ public class HealthController : MonoBehaviour {
         {
             if (health <= 0)
             {
-                GameObject BulletExplodeParticle = Instantiate(explosionParticle, particlePos, Quaternion.Euler(new Vector3(-90, 0, 0))) as GameObject;
+                Instantiate(explosionParticle, particlePos, Quaternion.Euler(new Vector3(-90, 0, 0)));
                 DelayedDestroy();
             }
         }
@@ -200,7 +200,7 @@ public class HealthController : MonoBehaviour {
     }
     void Delay()
     {
-        GameObject BulletExplodeParticle = Instantiate(explosionParticle, particle_pos, Quaternion.Euler(new Vector3(-90, 0, 0))) as GameObject;
+        Instantiate(explosionParticle, particle_pos, Quaternion.Euler(new Vector3(-90, 0, 0)));
         DelayedDestroy();
     }
 
@@ -282,8 +282,8 @@ public class HealthController : MonoBehaviour {
                 GetComponent<TankController>().TankTurret.collider.enabled = false;
 
             //to disable particles of conducting fire on spontaneously after tank destroyed
-            ParticleSystem[] parti = GetComponentsInChildren<ParticleSystem>();
-            foreach (ParticleSystem particle in parti)
+            ParticleSystem[] particles = GetComponentsInChildren<ParticleSystem>();
+            foreach (ParticleSystem particle in particles)
             {
                 particle.gameObject.SetActive(false);
             }
@@ -313,10 +313,10 @@ public class HealthController : MonoBehaviour {
             }
         }
         // Start falling off - randomly chosen force vector
-        int n = -10;
-        int x = 10;
-        int y = -10;
-        int z = 10;
+        int minX = -10;
+        int maxX = 10;
+        int minZ = -10;
+        int maxZ = 10;
 
         // The Rigidbody check keeps a part that already has physics from being given a second body
         // and impulse.
@@ -324,14 +324,14 @@ public class HealthController : MonoBehaviour {
         {
             gun.AddComponent<Rigidbody>();
             gun.AddComponent<BoxCollider>();
-            forceVectorGun.Set((float)UnityEngine.Random.Range(n, x), forceVectorGun.y, (float)UnityEngine.Random.Range(y, z));
+            forceVectorGun.Set(UnityEngine.Random.Range(minX, maxX), forceVectorGun.y, UnityEngine.Random.Range(minZ, maxZ));
             gun.rigidbody.AddForce(forceVectorGun, ForceMode.Impulse);
         }
         if (turret != null && turret.GetComponent<Rigidbody>() == null)
         {
             turret.AddComponent<Rigidbody>();
             turret.AddComponent<BoxCollider>();
-            forceVectorTurret.Set((float)UnityEngine.Random.Range(n, x), forceVectorTurret.y, (float)UnityEngine.Random.Range(y, z));
+            forceVectorTurret.Set(UnityEngine.Random.Range(minX, maxX), forceVectorTurret.y, UnityEngine.Random.Range(minZ, maxZ));
             turret.rigidbody.AddForce(forceVectorTurret, ForceMode.Impulse);
         }
         StartCoroutine(DestroyAfterTime());

@@ -12,7 +12,7 @@ public class HelicopterRocketController : RocketController
 		public float damage;
 		public float ammoCount;
 		
-		ConstantForce rocketPrefab;
+		ConstantForce launchedRocket;
 		private HelicpoterRocketScript rocket;
 		
 		public bool OverrideDamage;
@@ -26,49 +26,49 @@ public class HelicopterRocketController : RocketController
 		
 		public void fire()
 		{
-				GameObject t = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+				GameObject smokeInstance = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
 				// Smoke is parented to the launcher so it follows it.
-				t.transform.parent = this.gameObject.transform;
-				rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+				smokeInstance.transform.parent = this.gameObject.transform;
+				launchedRocket = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
 				// Relative force pushes along the rocket's own z axis for as long as the
 				// ConstantForce exists.
-				rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);		
-				float rotationX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
-				float rotationZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
+				launchedRocket.relativeForce = new Vector3(0, 0, rocketSpeed);		
+				float directionX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
+				float directionZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
 				
-				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
+				rocket = launchedRocket.gameObject.GetComponent<HelicpoterRocketScript>();
 				rocket.damage = this.damage;
 		}
 
 		public void fire(Transform player)
 		{
-				GameObject t = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
-				t.transform.parent = this.gameObject.transform;
+				GameObject smokeInstance = Instantiate(smoke, transform.position, transform.rotation) as GameObject;
+				smokeInstance.transform.parent = this.gameObject.transform;
 				Vector3 rotationVector = new Vector3(0, 0, rocketSpeed);
 				rotationVector = transform.TransformDirection(rotationVector);
 				// The rocket is launched facing the target.
-				rocketPrefab = Instantiate(rocketConstant, transform.position, Quaternion.LookRotation(player.position - transform.position)) as ConstantForce;
-				rocketPrefab.relativeForce = new Vector3(0, 0, rocketSpeed);
-				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
+				launchedRocket = Instantiate(rocketConstant, transform.position, Quaternion.LookRotation(player.position - transform.position)) as ConstantForce;
+				launchedRocket.relativeForce = new Vector3(0, 0, rocketSpeed);
+				rocket = launchedRocket.gameObject.GetComponent<HelicpoterRocketScript>();
 				rocket.damage = this.damage;
-				Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);
+				Physics.IgnoreCollision(launchedRocket.collider, ignoreCollision.collider);
 		}
 		
 		public void fireBullets()
 		{
 				Debug.Log("Fire Bullet ");
 				float bulletSpeed = 20;
-				rocketPrefab = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
-				rocketPrefab.relativeForce = new Vector3(0, 0, bulletSpeed);		
-				float rotationX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
-				float rotationZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
+				launchedRocket = Instantiate(rocketConstant, transform.position, transform.rotation) as ConstantForce;
+				launchedRocket.relativeForce = new Vector3(0, 0, bulletSpeed);		
+				float directionX = Mathf.Sin(transform.rotation.eulerAngles.y * 3.14f / 180);
+				float directionZ = Mathf.Cos(transform.rotation.eulerAngles.y * 3.14f / 180);
 				// Velocity comes from yaw alone, with y zero. At 90 degrees yaw it is about (20,
 				// 0, 0.016), because 3.14 stands in for pi.
-				rocketPrefab.rigidbody.velocity = new Vector3(rotationX * bulletSpeed, 0, rotationZ * bulletSpeed);
+				launchedRocket.rigidbody.velocity = new Vector3(directionX * bulletSpeed, 0, directionZ * bulletSpeed);
 				
-				rocket = rocketPrefab.gameObject.GetComponent<HelicpoterRocketScript>();
+				rocket = launchedRocket.gameObject.GetComponent<HelicpoterRocketScript>();
 				rocket.damage = this.damage;
-				Physics.IgnoreCollision(rocketPrefab.collider, ignoreCollision.collider);
+				Physics.IgnoreCollision(launchedRocket.collider, ignoreCollision.collider);
 		}
 		
 		

@@ -24,19 +24,19 @@ public class HelicpoterRocketScript : MonoBehaviour
 		target = GameObject.FindGameObjectWithTag ("PlayerTank");
 	}
 
-	void OnCollisionEnter (Collision target)
+	void OnCollisionEnter (Collision collision)
 	{
 		// Hits on the helicopter's own hierarchy and on other rockets are ignored so the rocket
 		// survives launch.
-		if (target.transform.root.name == "Helicopter_01")
+		if (collision.transform.root.name == "Helicopter_01")
 			return;
-		if (target.gameObject.CompareTag ("Rocket"))
+		if (collision.gameObject.CompareTag ("Rocket"))
 			return;
 			
 
 
 		if (transform.gameObject != null) {
-			ContactPoint contact = target.contacts [0];
+			ContactPoint contact = collision.contacts [0];
 			Quaternion rot = Quaternion.FromToRotation (Vector3.up, contact.normal);
 
 			if (!IsBullet) {
@@ -44,48 +44,46 @@ public class HelicpoterRocketScript : MonoBehaviour
 			}
 			KillObject ();
 			
-			if (target.gameObject.CompareTag ("PlayerTank")) {
+			if (collision.gameObject.CompareTag ("PlayerTank")) {
 				if (!IsBullet) {
 					GameObject.FindGameObjectWithTag ("MainCamera").GetComponent<CameraEffects> ().hitShakeCamera ();
 				}
-				target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
-				target.rigidbody.AddForce (new Vector3 (UnityEngine.Random.Range (0, 10) % 2 == 0 ? 0.7f : -0.7f, 0f, UnityEngine.Random.Range (0, 10) % 2 == 0 ? 0.7f : -0.7f) * 5000000f, ForceMode.Impulse);
-			}else if (target.gameObject.CompareTag ("EnemyTank") || target.gameObject.CompareTag ("enemy") || target.gameObject.CompareTag ("heli")) {
+				collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+				collision.rigidbody.AddForce (new Vector3 (UnityEngine.Random.Range (0, 10) % 2 == 0 ? 0.7f : -0.7f, 0f, UnityEngine.Random.Range (0, 10) % 2 == 0 ? 0.7f : -0.7f) * 5000000f, ForceMode.Impulse);
+			}else if (collision.gameObject.CompareTag ("EnemyTank") || collision.gameObject.CompareTag ("enemy") || collision.gameObject.CompareTag ("heli")) {
 				// Helicopter targets take a fixed 60 damage plus the normal damage below.
-				if (target.transform.root.gameObject.name == "Helicopter_01") {
-					target.gameObject.GetComponent<HealthController> ().getHitWithDamage (60f);
-					if (target.gameObject.GetComponent<HealthController>().health <= 0)
-						target.gameObject.GetComponent<EnemyCopterScript>().playDeathAnimation();
+				if (collision.transform.root.gameObject.name == "Helicopter_01") {
+					collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (60f);
+					if (collision.gameObject.GetComponent<HealthController>().health <= 0)
+						collision.gameObject.GetComponent<EnemyCopterScript>().playDeathAnimation();
 				}
-				target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+				collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 				print(damage);
-				print(target.gameObject.GetComponent<HealthController>().health);
-				GameObject target_obj = null;
-				target_obj = GameObject.FindGameObjectWithTag ("PlayerTank");
-				if (target_obj != null) {
-					Vector3 target_pos = target_obj.transform.position;
+				print(collision.gameObject.GetComponent<HealthController>().health);
+				GameObject player = GameObject.FindGameObjectWithTag ("PlayerTank");
+				if (player != null) {
+					Vector3 playerPosition = player.transform.position;
 					try {
 						// An enemy that was hit is sent toward the player; the catch covers
 						// targets with no NavMeshAgent in their parents.
-						if (target.gameObject.GetComponentInParent<NavMeshAgent> ().enabled) {
-							target.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (target_pos);
+						if (collision.gameObject.GetComponentInParent<NavMeshAgent> ().enabled) {
+							collision.gameObject.GetComponentInParent<NavMeshAgent> ().SetDestination (playerPosition);
 						}
 					} catch (Exception) {
 
 					}
 				}
-			} else if(target.transform.root.gameObject.CompareTag("EnemyTank")){
-                target.transform.root.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
-                GameObject target_obj = null;
-                target_obj = GameObject.FindGameObjectWithTag("PlayerTank");
-                if (target_obj != null)
+			} else if(collision.transform.root.gameObject.CompareTag("EnemyTank")){
+                collision.transform.root.gameObject.GetComponent<HealthController>().getHitWithDamage(damage);
+                GameObject player = GameObject.FindGameObjectWithTag("PlayerTank");
+                if (player != null)
                 {
-                    Vector3 target_pos = target_obj.transform.position;
+                    Vector3 playerPosition = player.transform.position;
                     try
                     {
-                        if (target.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
+                        if (collision.gameObject.GetComponentInParent<NavMeshAgent>().enabled)
                         {
-                            target.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(target_pos);
+                            collision.gameObject.GetComponentInParent<NavMeshAgent>().SetDestination(playerPosition);
                         }
                     }
                     catch (Exception)
@@ -94,8 +92,8 @@ public class HelicpoterRocketScript : MonoBehaviour
                     }
                 }
 
-            } else if (target.gameObject.CompareTag ("SAM")) {
-				target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+            } else if (collision.gameObject.CompareTag ("SAM")) {
+				collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 			}
 		}
 	}

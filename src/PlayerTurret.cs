@@ -11,7 +11,7 @@ public class PlayerTurret : MonoBehaviour
 	public float rocketSpeed;
 	public float damage;
 	public float ammoCount = 0.0f;
-	private GuidedRocket rocketPrefab;
+	private GuidedRocket launchedRocket;
 	private RocketScript rocket;
 	public float fireThreshold = 0.0f;
 	public bool OverrideDamage;
@@ -47,24 +47,24 @@ public class PlayerTurret : MonoBehaviour
 
 	private void LaunchRocket (Transform rocketPod, GameObject target = null)
 	{
-		GameObject smk = Instantiate (smoke, transform.position, transform.rotation) as GameObject;
-		smk.transform.parent = gameObject.transform;
+		GameObject smokeInstance = Instantiate (smoke, transform.position, transform.rotation) as GameObject;
+		smokeInstance.transform.parent = gameObject.transform;
 
 		//create
-		rocketPrefab = (GuidedRocket)Instantiate (RocketInstance, transform.position, transform.rotation);
-		rocketPrefab.transform.localPosition = transform.position;
+		launchedRocket = (GuidedRocket)Instantiate (RocketInstance, transform.position, transform.rotation);
+		launchedRocket.transform.localPosition = transform.position;
 		// Parenting to the turret makes the rocket move with it until the rocket detaches itself.
-		rocketPrefab.transform.parent = transform;
-		rocketPrefab.transform.localRotation = rocketPod.localRotation;
+		launchedRocket.transform.parent = transform;
+		launchedRocket.transform.localRotation = rocketPod.localRotation;
 		
 		//assign damage
-		rocketPrefab.damage = damage;
+		launchedRocket.damage = damage;
 
-		rocketPrefab.target = target;
+		launchedRocket.target = target;
 		
 		//prevent from colliding with whatever should not be able to collide
 		if (ignoreCollision.collider && ignoreCollision.collider.enabled) {
-			Physics.IgnoreCollision (rocketPrefab.collider, ignoreCollision.collider);
+			Physics.IgnoreCollision (launchedRocket.collider, ignoreCollision.collider);
 		}
 	}
 }

@@ -28,10 +28,10 @@ public class AntiAirFireScript : MonoBehaviour
 
 		void Start ()
 		{
-				GameObject eT = GameObject.FindGameObjectWithTag ("EnemyTank");
-				HealthController healthController = eT.GetComponentInChildren<HealthController> ();
+				GameObject enemyTank = GameObject.FindGameObjectWithTag ("EnemyTank");
+				HealthController healthController = enemyTank.GetComponentInChildren<HealthController> ();
 				if (healthController == null) {
-						healthController = eT.GetComponent<HealthController> ();
+						healthController = enemyTank.GetComponent<HealthController> ();
 				}
 				if (healthController != null) {
 						// The aim sprite is the Aim2 child next to the enemy tank's health bar.
@@ -55,7 +55,7 @@ public class AntiAirFireScript : MonoBehaviour
 
 		void LateUpdate ()
 		{
-				targetRetireTime += (1f * Time.deltaTime);
+				targetRetireTime += Time.deltaTime;
 				UpdateList ();
 				AimAir ();
 		}
@@ -64,7 +64,6 @@ public class AntiAirFireScript : MonoBehaviour
 		{
 				if (go) {
 						Vector3 Pos = MainCameraObject.WorldToScreenPoint (go.transform.position);
-						Pos = MainCameraObject.WorldToScreenPoint (go.transform.position);
 						AimSprite.transform.localPosition = new Vector3 (Pos.x + 2, Pos.y, 0);
 						target = go;
 						isLocked = true;
@@ -92,9 +91,9 @@ public class AntiAirFireScript : MonoBehaviour
 				if (helicopters.Count > 0) {
 						foreach (GameObject helicopter in helicopters) {
 								if (IsVisible (helicopter)) {
-										float distanceTHCPTR = (helicopter.transform.position - transform.position).sqrMagnitude;
+										float sqrDistance = (helicopter.transform.position - transform.position).sqrMagnitude;
 					
-										if (distanceTHCPTR < MAXdistance && distanceTHCPTR > MINdistance_HELICOPTER) {
+										if (sqrDistance < MAXdistance && sqrDistance > MINdistance_HELICOPTER) {
 												SetAim (helicopter);
 												return;
 										} 
@@ -107,10 +106,10 @@ public class AntiAirFireScript : MonoBehaviour
 
 		private bool IsVisible (GameObject go)
 		{
-				GameObject pGO = go.transform.root.gameObject;
+				GameObject root = go.transform.root.gameObject;
 				// Visibility comes from the Copter_01 renderer under the root, not from the tagged
 				// object. Roots named SoldierPrefabBlockyTank never count as visible.
-				if (pGO.name != "SoldierPrefabBlockyTank" && pGO.transform.FindChild ("Copter_01").gameObject.GetComponentInChildren<Renderer> ().isVisible)
+				if (root.name != "SoldierPrefabBlockyTank" && root.transform.FindChild ("Copter_01").gameObject.GetComponentInChildren<Renderer> ().isVisible)
 						return true;
 				return false;
 		}
@@ -130,9 +129,9 @@ public class AntiAirFireScript : MonoBehaviour
 			
 				}
 
-				GameObject[] tgHcptr = GameObject.FindGameObjectsWithTag ("heli");
+				GameObject[] taggedHelicopters = GameObject.FindGameObjectsWithTag ("heli");
 				helicopters.Clear ();
-				helicopters.AddRange (tgHcptr);
+				helicopters.AddRange (taggedHelicopters);
 		}
 
 }

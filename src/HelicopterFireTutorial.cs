@@ -13,11 +13,11 @@ public class HelicopterFireTutorial : MonoBehaviour
 	public float time;
 	public GameObject motor;
 	
-	float deltatime=0;
+	float reloadTimer=0;
 	Collider collision;
 	
 	bool isTriggerStay =false;
-	bool check=true;
+	bool canFire=true;
 	
 
 	public float reloadTime=0.3f;
@@ -33,7 +33,7 @@ public class HelicopterFireTutorial : MonoBehaviour
 		isTriggerStay = true;
 		StartCoroutine (OnTriggerStayDelay ());
 		// Starting at reloadTime lets the first pass of the reload loop trigger at once.
-		deltatime = reloadTime;
+		reloadTimer = reloadTime;
 
 	}
 	
@@ -65,15 +65,15 @@ public class HelicopterFireTutorial : MonoBehaviour
 	IEnumerator OnTriggerStayDelay()
 	{
 
-		// Once reload time has passed, check is cleared and the loop waits 1 s. It triggers again
-		// only after fireRocket sets check back to true.
+		// Once reload time has passed, canFire is cleared and the loop waits 1 s. It triggers again
+		// only after fireRocket sets canFire back to true.
 		while (isTriggerStay) 
 		{
-			deltatime+= Time.deltaTime;
-			if(check && deltatime >= reloadTime)
+			reloadTimer+= Time.deltaTime;
+			if(canFire && reloadTimer >= reloadTime)
 			{
-				check=false;
-				deltatime=0;
+				canFire=false;
+				reloadTimer=0;
 				fireRocket();
 				yield return new WaitForSeconds (1);
 			}
@@ -122,6 +122,6 @@ public class HelicopterFireTutorial : MonoBehaviour
 			
 			rocketController.fire();
 		}
-		check = true;
+		canFire = true;
 	}
 }

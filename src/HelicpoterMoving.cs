@@ -14,12 +14,12 @@ public class HelicpoterMoving : MonoBehaviour
 	public HelicopterRocketController[] rocketControllers;
 	public float time;
 	public GameObject motor;
-	float deltatime;
+	float reloadTimer;
 	public float reloadTime = 0.3f;
 	public bool isTutorial;
 	private Collider collision;
 	private bool isTriggerStay;
-	private bool check = true;
+	private bool canFire = true;
 
 	void Start ()
 	{
@@ -56,7 +56,7 @@ public class HelicpoterMoving : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Polls every 0.2s while the tank stays in the trigger; deltatime grows by those 0.2s, so a
+	/// Polls every 0.2s while the tank stays in the trigger; reloadTimer grows by those 0.2s, so a
 	/// rocket leaves once reloadTime has passed.
 	/// </summary>
 	IEnumerator OnTriggerStayDelay ()
@@ -64,12 +64,12 @@ public class HelicpoterMoving : MonoBehaviour
 		while (isTriggerStay) {
 			if (collision.gameObject.tag == "PlayerTank") {
 				target = collision.gameObject.transform;
-				deltatime += 0.2f;
+				reloadTimer += 0.2f;
 
 				// Tutorial helicopters never fire.
-				if (check && deltatime >= reloadTime && !isTutorial) {
-					check = false;
-					deltatime = 0.0f;
+				if (canFire && reloadTimer >= reloadTime && !isTutorial) {
+					canFire = false;
+					reloadTimer = 0.0f;
 					fireRocket ();
 				}
 				
@@ -83,9 +83,9 @@ public class HelicpoterMoving : MonoBehaviour
 		yield return null;
 	}
 
-	void OnTriggerExit (Collider collision)
+	void OnTriggerExit (Collider col)
 	{
-		if (collision.gameObject.tag == "PlayerTank") {
+		if (col.gameObject.tag == "PlayerTank") {
 			setDeafult ();
 			isTriggerStay = false;
 			StopAllCoroutines ();
@@ -98,28 +98,28 @@ public class HelicpoterMoving : MonoBehaviour
 			target = null;
 		}
 
-		foreach (HelicopterRocketController rc in rocketControllers) {
-			RaycastHit RCHit;
+		foreach (HelicopterRocketController rocketController in rocketControllers) {
+			RaycastHit hit;
 			Vector3 forward = new Vector3 (0.0f, 0.0f, 100.0f);
-			forward = rc.transform.TransformDirection (forward);
-			Debug.DrawLine (rc.transform.position, forward * 1000f);
+			forward = rocketController.transform.TransformDirection (forward);
+			Debug.DrawLine (rocketController.transform.position, forward * 1000f);
 
 			// When one enemy remains, a raycast from each pod logs whether this shot would finish
 			// it.
 			if (GameObject.FindObjectOfType<Tank3DLevelController> ().RemainingEnemies () == 1) {
-				bool didHit = Physics.Raycast (rc.transform.position, forward, out RCHit);
+				bool didHit = Physics.Raycast (rocketController.transform.position, forward, out hit);
 				if (didHit) {
-					if (RCHit.collider.CompareTag ("EnemyTank") || RCHit.collider.CompareTag ("SAM")) {
-						if (RCHit.collider.GetComponentInChildren<HealthController> ().health - rc.damage <= 0) {
-							print (RCHit.collider.name);
+					if (hit.collider.CompareTag ("EnemyTank") || hit.collider.CompareTag ("SAM")) {
+						if (hit.collider.GetComponentInChildren<HealthController> ().health - rocketController.damage <= 0) {
+							print (hit.collider.name);
 							Debug.Log ("{{{{{{{{{{{{{{{{{{{{{KILLSHOT}}}}}}}}}}}}}}}}}}}}}");
 						}
 					}
 				}
 			}
 			
-			rc.fire ();
+			rocketController.fire ();
 		}
-		check = true;
+		canFire = true;
 	}
 }

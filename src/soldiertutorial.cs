@@ -16,14 +16,14 @@ public class soldiertutorial : MonoBehaviour
 	public float time;
 	public GameObject motor;
 	public float reloadTime = 0.3f;
-	float deltatime;
-	AudioSource asource;
+	float reloadTimer;
+	AudioSource audioSource;
 
-	bool check = true;
+	bool canFire = true;
 	// Use this for initialization
 	void Start ()
 	{
-		asource = GetComponent<AudioSource>();
+		audioSource = GetComponent<AudioSource>();
 	}
 	// Update is called once per frame
 	void Update ()
@@ -47,13 +47,13 @@ public class soldiertutorial : MonoBehaviour
 			if (collision.gameObject.tag == "PlayerTank") {
 				target = collision.gameObject.transform;
 				// Adds the 0.5s wait of each pass.
-				deltatime += 0.5f;
-				// check stays false during fireRocket and is set back at its end.
-				if (check && tankHealth.health <= 0 && deltatime >= reloadTime) {
-					check = false;
-					deltatime = 0;
+				reloadTimer += 0.5f;
+				// canFire stays false during fireRocket and is set back at its end.
+				if (canFire && tankHealth.health <= 0 && reloadTimer >= reloadTime) {
+					canFire = false;
+					reloadTimer = 0;
 					fireRocket ();
-					asource.Play ();
+					audioSource.Play ();
 					anim.SetInteger ("Anim", 2);
 
 				}
@@ -82,31 +82,31 @@ public class soldiertutorial : MonoBehaviour
 			FindObjectOfType<Tank3DSoundManager> ().Play (Tank3DSoundManager.Sound.TankFire);
 		}
 
-		foreach (HelicopterRocketController h in rocketControllers) {
+		foreach (HelicopterRocketController rocketController in rocketControllers) {
 
 			RaycastHit hit;
 			// Points along each launcher's local forward. Raycast only uses the direction, so the
 			// length 100 has no effect.
-			Vector3 targetspos = new Vector3 (0, 0, 100);
-			targetspos = h.transform.TransformDirection (targetspos);
-			Debug.DrawLine (h.transform.position, targetspos * 1000);
+			Vector3 forward = new Vector3 (0, 0, 100);
+			forward = rocketController.transform.TransformDirection (forward);
+			Debug.DrawLine (rocketController.transform.position, forward * 1000);
 
 			// Only with one enemy left does this check whether the shot would be lethal. The
 			// result is only logged, and the rocket fires either way.
 			if (FindObjectOfType<Tank3DLevelController> ().RemainingEnemies () == 1) {
-				if (Physics.Raycast (h.transform.position, targetspos, out hit)) {
+				if (Physics.Raycast (rocketController.transform.position, forward, out hit)) {
 					if (hit.collider.CompareTag ("EnemyTank") || hit.collider.CompareTag ("SAM")) {
 
-						if (hit.collider.GetComponentInChildren<HealthController> ().health - h.damage <= 0) {
+						if (hit.collider.GetComponentInChildren<HealthController> ().health - rocketController.damage <= 0) {
 							print (hit.collider.name);
 							Debug.Log ("{{{{{{{{{{{{{{{{{{{{{KILLSHOT}}}}}}}}}}}}}}}}}}}}}");
 						}
 					}
 				}
 			}
-			h.fire ();
+			rocketController.fire ();
 		}
-		check = true;
+		canFire = true;
 
 	}
 }

@@ -60,10 +60,10 @@ public class SingleJoyStickController : MonoBehaviour
         turretY = turret.transform.rotation.eulerAngles.y;
         soundManager = FindObjectOfType<Tank3DSoundManager>();
     }
-    float lastVal;
-    float lastVal2;
-	static bool flag;
-    Vector3 prevRotaiton;
+    float lastDragY;
+    float lastDragX;
+	static bool isDriving;
+    Vector3 prevRotation;
     // Update is called once per frame
     void Update()
     {
@@ -78,7 +78,7 @@ public class SingleJoyStickController : MonoBehaviour
             DragVector = new Vector3(0, DragVector.y, DragVector.z);
         // Engine sound fades out only when y is unchanged since last frame and inside ±0.1; any
         // change brings it back up.
-        if(lastVal == DragVector.y && lastVal < 0.1f && lastVal > -0.1f)
+        if(lastDragY == DragVector.y && lastDragY < 0.1f && lastDragY > -0.1f)
         {
             soundManager.TankMove.volume = Mathf.Lerp(soundManager.TankMove.volume, 0, Time.deltaTime);
         }
@@ -87,12 +87,12 @@ public class SingleJoyStickController : MonoBehaviour
             soundManager.Play(Tank3DSoundManager.Sound.TankMove);
             soundManager.TankMove.volume = Mathf.Lerp(soundManager.TankMove.volume, 1, Time.deltaTime);
         }
-        lastVal = DragVector.y;
+        lastDragY = DragVector.y;
         // Below 0.1 stick length the tank idles and the turret holds its world yaw against hull
         // turning.
         if (DragVector.magnitude < touchForce)
         {
-			flag = false;
+			isDriving = false;
             Tank.setIdle();
             // World yaw is set from turretY first, then local pitch and roll are cleared, leaving
             // the turret flat on the hull.
@@ -109,16 +109,16 @@ public class SingleJoyStickController : MonoBehaviour
                 //updating turret rot
                 turret.transform.eulerAngles = new Vector3(TankBody.transform.rotation.eulerAngles.x, turretY, TankBody.transform.rotation.eulerAngles.z);
                 turret.transform.localEulerAngles = new Vector3(0, turret.transform.localRotation.eulerAngles.y, 0);
-                flag = true;
+                isDriving = true;
             }
             if (DragVector.y < -0.3)
             {
                 Tank.moveBackward();
                 turret.transform.eulerAngles = new Vector3(TankBody.transform.rotation.eulerAngles.x, turretY, TankBody.transform.rotation.eulerAngles.z);
                 turret.transform.localEulerAngles = new Vector3(0, turret.transform.localRotation.eulerAngles.y, 0);
-                flag = true;
+                isDriving = true;
             }
-            lastVal2 = DragVector.x;
+            lastDragX = DragVector.x;
             if (DragVector.x > 0)
             {
                 // Turret yaw grows by x times 15 degrees per second, e.g. a full right push over
@@ -140,12 +140,12 @@ public class SingleJoyStickController : MonoBehaviour
         }
         // Turret sound ramps up only after yaw has moved beyond the threshold since the last
         // stored rotation, and the reference is moved only then.
-        if (Mathf.Abs(prevRotaiton.y - turret.transform.eulerAngles.y) > angularThreshold)
+        if (Mathf.Abs(prevRotation.y - turret.transform.eulerAngles.y) > angularThreshold)
         {
             float volume = Mathf.Lerp(turretRotate.volume, 1, Time.deltaTime * 4);
             soundManager.TankMove.volume = volume;
             turretRotate.volume = volume;
-            prevRotaiton = turret.transform.eulerAngles;
+            prevRotation = turret.transform.eulerAngles;
         }
         else
         {

@@ -96,15 +96,15 @@ public class Tank3DSoundManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Plays the source's own clip after time seconds, then again after a further time2 seconds.
+    /// Plays the source's own clip after delay seconds, then again after a further repeatDelay seconds.
     /// </summary>
-    IEnumerator DelayedPlay(AudioSource clip, float time, float time2)
+    IEnumerator DelayedPlay(AudioSource source, float delay, float repeatDelay)
     {
-        yield return new WaitForSeconds(time);
-        clip.PlayOneShot(clip.clip);
+        yield return new WaitForSeconds(delay);
+        source.PlayOneShot(source.clip);
 
-        yield return new WaitForSeconds(time2);
-        clip.PlayOneShot(clip.clip);
+        yield return new WaitForSeconds(repeatDelay);
+        source.PlayOneShot(source.clip);
     }
 
     /// <summary>

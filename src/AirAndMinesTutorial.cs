@@ -56,7 +56,7 @@ public class AirAndMinesTutorial : MonoBehaviour
 	public GameObject CamResetPos;
 
     IEnumerator routine;
-	bool Flag = true;
+	bool canCallBackup = true;
 
     ///gets the reference of the player tank object
 	void Start()
@@ -76,9 +76,9 @@ public class AirAndMinesTutorial : MonoBehaviour
 		{
             // Zero means the airstrike tutorial has not been played. Any other value turns this
             // tutorial object off instead.
-            int airstrikeLevel = PreferenceManager.getAirStrikeTutorialPlayed();
+            int airstrikeTutorialPlayed = PreferenceManager.getAirStrikeTutorialPlayed();
               
-						if(airstrikeLevel==0)
+						if(airstrikeTutorialPlayed==0)
 						{
 							Debug.Log("tutorial text");
             				SetText("You have been surrounded by Enemies. Use Airstrike Button to attack Enemies from air               ");
@@ -94,9 +94,9 @@ public class AirAndMinesTutorial : MonoBehaviour
 
 	void Update()
 	{
-        // Unity reports a destroyed first tank as null; Flag then keeps this from firing again on
+        // Unity reports a destroyed first tank as null; canCallBackup then keeps this from firing again on
         // later frames.
-        if (firstTank == null && Flag)
+        if (firstTank == null && canCallBackup)
         {
             CallEnemyBackUp();
         }
@@ -112,13 +112,13 @@ public class AirAndMinesTutorial : MonoBehaviour
         tank1.GetComponent<NavMeshAgent>().destination = player.transform.position;
         tank2.GetComponent<NavMeshAgent>().destination = player.transform.position;
         tank3.GetComponent<NavMeshAgent>().destination = player.transform.position;
-        Flag = true;
-        if (Flag)
+        canCallBackup = true;
+        if (canCallBackup)
         {
-            // The tutorial starts 3 seconds after backup is called. Clearing Flag stops Update
+            // The tutorial starts 3 seconds after backup is called. Clearing canCallBackup stops Update
             // from rescheduling it every frame.
             Invoke("StartTutorial" , 3);
-            Flag = false; 
+            canCallBackup = false; 
         }
     }
     ///Sets the tutorial text based on the string and length.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections;
 
 /// <summary>
@@ -19,17 +18,17 @@ public class Tank3DBeforePlayTutorial : MonoBehaviour
     #region Main Methods
     void OnEnable()
     {
-        MainMenu.OnPlayPressed += new Action(OnPlayPressed);
-        MainMenu.OnLevel1Pressed += new Action(OnToGamePlayPressed);
+        MainMenu.OnPlayPressed += OnPlayPressed;
+        MainMenu.OnLevel1Pressed += OnToGamePlayPressed;
 
         GoToGameplay = true;
     }
     void OnDisable()
     {
-        // Removing a new delegate built from the same method works because delegates compare by
-        // target and method.
-        MainMenu.OnPlayPressed -= new Action(OnPlayPressed);
-        MainMenu.OnLevel1Pressed -= new Action(OnToGamePlayPressed);
+        // Removing works because delegates built from the same method compare by target and
+        // method.
+        MainMenu.OnPlayPressed -= OnPlayPressed;
+        MainMenu.OnLevel1Pressed -= OnToGamePlayPressed;
     }
 
     void Start()

@@ -50,7 +50,7 @@ public partial class Tank3DEncounter : MonoBehaviour
 				// The id is the remaining enemy count wrapped into 0..3. For example, 5 remaining
 				// gives 1 and 4 remaining gives 0.
 				if (OnTankEncounter != null)
-					OnTankEncounter ((int)Mathf.Repeat (GetValue (), 4));
+					OnTankEncounter ((int)Mathf.Repeat (GetRemainingEnemies (), 4));
 			}
 
 			yield return new WaitForSeconds (5.0f);
@@ -58,7 +58,7 @@ public partial class Tank3DEncounter : MonoBehaviour
 		yield return null;
 	}
 
-	int GetValue ()
+	int GetRemainingEnemies ()
 	{
 		return FindObjectOfType<Tank3DLevelController> ().RemainingEnemies ();
 	}

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System;
 using System.Collections;
 
 /// <summary>
@@ -48,12 +47,12 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
     #region Main Methods
     void OnEnable()
     {
-        Tank3DEncounter.OnTankEncounter += new Action<int>(OnTankEncounter);
+        Tank3DEncounter.OnTankEncounter += OnTankEncounter;
         CameraEffects.OnZoomChanged += OnZoomChanged;
     }
     void OnDisable()
     {
-        Tank3DEncounter.OnTankEncounter -= new Action<int>(OnTankEncounter);
+        Tank3DEncounter.OnTankEncounter -= OnTankEncounter;
         CameraEffects.OnZoomChanged -= OnZoomChanged;
 
         HaltMovement = false;
@@ -78,7 +77,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
         TutorialText.text = string.Empty;
         // Moves the panel 300 units up first so that the tween below slides it back down into
         // view.
-        TutorialPanel.localPosition = TutorialPanel.localPosition + (Vector3.up * 300);
+        TutorialPanel.localPosition += Vector3.up * 300;
         yield return new WaitForSeconds(1f);
         LeanTween.moveLocalY(TutorialPanel.gameObject, TutorialPanel.localPosition.y - 300, 1f);
         yield return new WaitForSeconds(1f);
@@ -286,7 +285,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
             TankEncounter2.gameObject.SetActive(true);
             // Analytics names build on each other so every later step carries the full path before
             // it, e.g. "...:FireTank1:Zoom:FireTank2".
-            GAManager.LogDesignEvent("Welcome:Play:Battle:Joystick:" + "FireTank" + (id));
+            GAManager.LogDesignEvent("Welcome:Play:Battle:Joystick:" + "FireTank" + id);
             IntroduceZoom();
             FindObjectOfType<tempEvent>().TutorialZoomDummy();
         }
@@ -356,7 +355,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour
             GAManager.LogDesignEvent("Welcome:Play:Battle:Joystick:" + "FireTank" + 1 + ":Zoom");
             ZoomButton.gameObject.SetActive(false);
         }
-        if (false==isZoomed)
+        if (!isZoomed)
         {
             FireButton.gameObject.SetActive(false);
             HaltMovement = false;

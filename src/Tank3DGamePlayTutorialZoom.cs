@@ -298,7 +298,7 @@ public class Tank3DGamePlayTutorialZoom : MonoBehaviour
 			FireButton.gameObject.SetActive(false);
 			TankEncounter2.gameObject.SetActive(true);
 
-			GAManager.LogDesignEvent(string.Concat("Welcome:Play:Battle:Joystick:", "FireTank", 1));
+			GAManager.LogDesignEvent("Welcome:Play:Battle:Joystick:" + "FireTank" + 1);
 			IntroduceZoom();
 		}
 

@@ -46,7 +46,7 @@ public partial class Tank3DTurretRotationMonitor : MonoBehaviour
 
 		Left += angle;
 
-		if (Left < -1 * LearnThreshold)
+		if (Left < -LearnThreshold)
 		{
 			IsLeftDone = true;
 			// Resets Right so turns made before the left step was done do not count toward the

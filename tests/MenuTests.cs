@@ -13,7 +13,6 @@ public class MenuTests : SceneTest
         Constants.Selected_Level = 0;
         Constants.CURRENT_EPISODE = 0;
         MainMenu.IsTutorialAllowed = true;
-        GAManager.DesignEvents.Clear();
         LMC.currentLevelData = null;
     }
 

@@ -21,7 +21,6 @@ public class TutorialTests : SceneTest, IDisposable
 
     public TutorialTests()
     {
-        GAManager.DesignEvents.Clear();
         Tank3DEncounter.OnTankEncounter = null;
         Joystick.OnTurnTurretLeft = Joystick.OnTurnTurretRight = null;
     }
